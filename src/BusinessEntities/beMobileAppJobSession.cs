@@ -1,6 +1,5 @@
 using System;
 using GalroTo.BusinessEntities;
-using GalroTo.SecuritySystem;
 using SQLite;
 
 

@@ -1,6 +1,5 @@
 using System.Xml.Serialization;
 using GalroTo.BusinessEntities;
-using GalroTo.SecuritySystem;
 using SQLite;
 
 namespace GalroTo.BusinessEntities

@@ -1,7 +1,6 @@
 using System;
 using System.Xml.Serialization;
 using GalroTo.BusinessEntities;
-using GalroTo.SecuritySystem;
 using SQLite;
 
 namespace GalroTo.BusinessEntities
@@ -128,6 +127,7 @@ namespace GalroTo.BusinessEntities
 
         #region Private Fields
         private int payClass_IdField;
+        private int payClass_IdElretixField;
         private bool changedField;
         private int changedByField;
         private DateTime changedDateField;

@@ -1,6 +1,5 @@
 using System;
 using System.Xml.Serialization;
-using GalroTo.SecuritySystem;
 using GalroTo.SystemFramework;
 using SQLite;
 

@@ -1,7 +1,6 @@
 using System;
 using System.Xml.Serialization;
 using GalroTo.BusinessEntities;
-using GalroTo.SecuritySystem;
 using SQLite;
 
 namespace GalroTo.BusinessEntities

@@ -9,7 +9,6 @@ using System.IO;
 using Newtonsoft.Json;
 using GalroTo.Models;
 using GalroTo.Helpers;
-using GalroTo.Resources;
 
 namespace GalroTo.BusinessLogic
 {

@@ -29,7 +29,7 @@ namespace GalroTo.BusinessLogic
 
         private Connectivity connectivity = new Connectivity();
 
-        private SQLite.SQLiteConnection connection = new SQLite.SQLiteConnection(System.IO.Path.Combine(GalroTo.BusinessEntities.DB.Folder, GalroTo.Models.g_enm_DatabaseName.elretix.ToString()), true, null);
+        private SQLite.SQLiteConnection connection = new SQLite.SQLiteConnection(System.IO.Path.Combine(GalroTo.BusinessEntities.DB.Folder, GalroTo.Models.g_enm_DatabaseName.elretix.ToString()), true);
 
         blJobSession m_blJobSession = new blJobSession();
         blAttendanceSession m_blAttendanceSession = new blAttendanceSession();

@@ -223,7 +223,7 @@ namespace GalroTo.BusinessLogic
 
         #region Local Database
 
-        private SQLite.SQLiteConnection connection = new SQLite.SQLiteConnection(System.IO.Path.Combine(GalroTo.BusinessEntities.DB.Folder, GalroTo.Models.g_enm_DatabaseName.elretix.ToString()), true, null);
+        private SQLite.SQLiteConnection connection = new SQLite.SQLiteConnection(System.IO.Path.Combine(GalroTo.BusinessEntities.DB.Folder, GalroTo.Models.g_enm_DatabaseName.elretix.ToString()), true);
 
         public List<beGlobalParameters> SelectTableGlobalParameters()
         {

@@ -31,7 +31,7 @@ namespace GalroTo.BusinessLogic
         /// Opened once per instance on the local elretix database file under DB.Folder; every table
         /// method of this class shares this connection.
         /// </summary>
-        private SQLiteConnection connection = new SQLiteConnection(System.IO.Path.Combine(DB.Folder, global::GalroTo.Models.g_enm_DatabaseName.elretix.ToString()), true, null);
+        private SQLiteConnection connection = new SQLiteConnection(System.IO.Path.Combine(DB.Folder, global::GalroTo.Models.g_enm_DatabaseName.elretix.ToString()), true);
         /// <summary>
         /// Base address of the job web service; operation names and path segments are appended to
         /// it, so it must end with a slash.

@@ -70,7 +70,7 @@ namespace GalroTo.SystemFramework
         /// Defaults to the app domain's configuration file path. The database connection string
         /// property reads and writes this file.
         /// </summary>
-        private static string m_ConfigFile = AppDomain.CurrentDomain.SetupInformation.ConfigurationFile;
+        private static string m_ConfigFile = System.IO.Path.Combine(AppContext.BaseDirectory, AppDomain.CurrentDomain.FriendlyName + ".config");
         #endregion
 
         #region Date, Type, File, Name Conversions, etc...
@@ -1194,7 +1194,7 @@ namespace GalroTo.SystemFramework
 
         public static string GetAutoTypeNames_General(g_AttendancePolicyTypes policyType)
         {
-            if (policyType == g_AttendancePolicyTypes.AC)
+            if (policyType == g_AttendancePolicyTypes.CHG)
                 return "Charge Policies";
             else if (policyType == g_AttendancePolicyTypes.CR)
                 return "Credit Policies";

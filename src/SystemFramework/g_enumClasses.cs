@@ -1,7 +1,5 @@
 using System.Resources;
-using GalroTo.Utility;
 using Xamarin.Forms;
-using GalroTo.CustomControls;
 
 
 namespace GalroTo.SystemFramework

@@ -1,0 +1,112 @@
+using System;
+using System.IO;
+using System.Linq;
+using GalroTo.BusinessEntities;
+using GalroTo.BusinessLogic;
+using GalroTo.Common;
+using GalroTo.Models;
+using SQLite;
+using Xunit;
+
+namespace GalroTo.Tests
+{
+    public class LocalStoreTests
+    {
+        static string DatabasePath
+        {
+            get { return Path.Combine(DB.Folder, g_enm_DatabaseName.elretix.ToString()); }
+        }
+
+        [Fact]
+        public void CreateDatabaseMakesEveryTableAndTheVersionRowThatVerifyVersionKeeps()
+        {
+            Assert.True(new DB().CreateDatabase());
+            var connection = new SQLiteConnection(DatabasePath, true);
+            foreach (var table in new[] { g_enm_TableName.beExceptionLog, g_enm_TableName.beAttendanceSession, g_enm_TableName.beEmployee,
+                g_enm_TableName.beGlobalParameters, g_enm_TableName.beJob, g_enm_TableName.beJobRestriction, g_enm_TableName.beJobSession,
+                g_enm_TableName.beLocation, g_enm_TableName.beOperation, g_enm_TableName.beUserSetting,
+                g_enm_TableName.beMobileAppAttendanceSession, g_enm_TableName.beMobileAppJobSession })
+                Assert.True(DB.TableExists(connection, table.ToString()), table.ToString());
+
+            string version = typeof(DB).Assembly.GetName().Version.ToString();
+            Assert.Equal(version, new blUserSetting().SelectOneTablebeUserSetting(g_enm_UserSettings.VersionNumber.ToString()).Text);
+
+            new DB().VerifyVersion();
+            var rows = connection.Table<beUserSetting>().ToList().FindAll(u => u.Scope == g_enm_UserSettings.VersionNumber.ToString());
+            Assert.Single(rows);
+            Assert.Equal(version, rows[0].Text);
+        }
+
+        [Fact]
+        public void SavedUserSettingIsFoundByScopeAndUpdatedInPlace()
+        {
+            new DB().CreateDatabase();
+            var setting = new blUserSetting().SelectOneTablebeUserSetting(g_enm_UserSettings.CompanyName.ToString());
+            setting.Scope = g_enm_UserSettings.CompanyName.ToString();
+            setting.Text = "Acme";
+            Assert.True(new blUserSetting().SaveTablebeUserSetting(setting));
+
+            var stored = new blUserSetting().SelectOneTablebeUserSetting(g_enm_UserSettings.CompanyName.ToString());
+            Assert.Equal("Acme", stored.Text);
+
+            stored.Text = "Acme Two";
+            new blUserSetting().SaveTablebeUserSetting(stored);
+            var all = new blUserSetting().SelectTableUserSetting().FindAll(u => u.Scope == g_enm_UserSettings.CompanyName.ToString());
+            Assert.Single(all);
+            Assert.Equal("Acme Two", all[0].Text);
+        }
+
+        [Fact]
+        public void EncryptedTextDecryptsBackAndNothingStoredDecryptsToNothing()
+        {
+            string secret = CommonFunctions.Encrypt("127.0.0.1", true);
+            Assert.NotEqual("127.0.0.1", secret);
+            Assert.Equal(secret, CommonFunctions.Encrypt("127.0.0.1", true));
+            Assert.Equal("127.0.0.1", CommonFunctions.Decrypt(secret, true));
+            Assert.Equal(string.Empty, CommonFunctions.Decrypt(string.Empty, true));
+        }
+
+        [Fact]
+        public async System.Threading.Tasks.Task EmployeeTableKeepsTheSignedInEmployeeForTheOfflineLogin()
+        {
+            new DB().CreateDatabase();
+            var bl = new blEmployee();
+            foreach (var old in bl.SelectTableEmployee())
+                new SQLiteConnection(DatabasePath, true).Delete(old);
+            Assert.True(bl.IsTableEmptyAsync());
+            Assert.Equal(-1, bl.FindFirst().Emp_IdElretix);
+
+            Assert.True(bl.InsertTablebeemployee(new beEmployee { Emp_IdElretix = 42, EmployeeId = "E42", FirstName = "Ana" }));
+            Assert.False(bl.IsTableEmptyAsync());
+
+            // An employee read from the server again carries the server's ids only.
+            var fromServer = new beEmployee { Emp_Id = 7, Emp_IdElretix = 42, EmployeeId = "E42", FirstName = "Ana", IsLocked = true };
+            Assert.True(bl.UpdateTablebeemployee(fromServer));
+
+            bl.SelectOneTablebeEmployeeAsync("e42");
+            Assert.True(bl.FindFirst().IsLocked);
+            bl.SelectOneTablebeEmployeeAsyncById(42);
+            Assert.Equal("Ana", bl.FindFirst().FirstName);
+            Assert.Equal("E42", (await bl.GetEmployee("E42", "pw", true, true, true)).EmployeeId);
+            bl.SelectOneTablebeEmployeeAsync("nobody");
+            Assert.Equal(-1, bl.FindFirst().Emp_IdElretix);
+            Assert.Single(bl.SelectTableEmployee());
+        }
+
+        [Fact]
+        public void RangesThatOnlyTouchDoNotOverlap()
+        {
+            var common = new CommonFunctions();
+            var day = new DateTime(2026, 3, 10);
+            Assert.False(common.OvarlappedRange(day.AddHours(8), day.AddHours(12), day.AddHours(12), day.AddHours(13)));
+            Assert.True(common.OvarlappedRange(day.AddHours(8), day.AddHours(12).AddMinutes(1), day.AddHours(12), day.AddHours(13)));
+
+            var morning = new beAttendanceSession { AttSess_Id = 1, AttSess_IdElretix = 11, ClockIn = day.AddHours(8), ClockOut = day.AddHours(12) };
+            var list = new System.Collections.Generic.List<beAttendanceSession> { morning };
+            Assert.True(common.VerifiedAttSessOverlapping(list, new beAttendanceSession { AttSess_Id = 2, AttSess_IdElretix = 12, ClockIn = day.AddHours(12), ClockOut = day.AddHours(13) }));
+            Assert.False(common.VerifiedAttSessOverlapping(list, new beAttendanceSession { AttSess_Id = 2, AttSess_IdElretix = 12, ClockIn = day.AddHours(11), ClockOut = day.AddHours(13) }));
+            // The session being edited does not overlap itself.
+            Assert.True(common.VerifiedAttSessOverlapping(list, new beAttendanceSession { AttSess_Id = 1, AttSess_IdElretix = 11, ClockIn = day.AddHours(9), ClockOut = day.AddHours(13) }));
+        }
+    }
+}
