@@ -1,12 +1,7 @@
 using GalroTo.BusinessEntities;
-using GalroTo.BusinessEntities.WebServices;
 using GalroTo.BusinessLogic;
 using GalroTo.Helpers;
-using GalroTo.landing;
 using GalroTo.Models;
-using GalroTo.tasklist;
-using GalroTo.tasklist.clockin;
-using GalroTo.utilities;
 using GalroTo.views;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;

@@ -1,11 +1,9 @@
 using Android.App;
 using Android.Content;
 using Android.Content.PM;
-using Android.Net;
 using Android.OS;
 using Android.Runtime;
 using Android.Views;
-using Android.Widget;
 using Acr.UserDialogs;
 using Plugin.Permissions;
 using XamForms.Controls.Droid;

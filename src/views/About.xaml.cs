@@ -2,10 +2,6 @@ using System;
 using System.Reflection;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
-using Xamarin.Forms.Platform.Android;
-using Android.Graphics;
-using Android.Widget;
-using Android.Text;
 
 namespace GalroTo.views
 {

@@ -4,7 +4,6 @@ using Xamarin.Forms.Xaml;
 using GalroTo.BusinessLogic;
 using GalroTo.BusinessEntities;
 using System.Threading.Tasks;
-using GalroTo.utilities;
 using Plugin.Geolocator;
 using Plugin.Geolocator.Abstractions;
 using GalroTo.Common;

@@ -1438,10 +1438,10 @@ namespace GalroTo.views
             operationpicker.IsEnabled = lst.Count() > 0;
             locationpicker.IsEnabled = operationpicker.IsEnabled;
 
-            // Direct jobs offer Direct and SetUp in descending name order. Other jobs offer only
+            // Direct jobs offer Run and SetUp in descending name order. Other jobs offer only
             // Indirect. Index 1 is then selected.
             pickermode.IsEnabled = ((beJob)jobpicker.SelectedItem) != null ? (!string.IsNullOrEmpty(((beJob)jobpicker.SelectedItem).Job_IdElretix.ToString()) && ((beJob)jobpicker.SelectedItem).isDirect == true ? true : false) : false;
-            pickermode.ItemsSource = pickermode.IsEnabled == true ? Enum.GetValues(typeof(Mode)).Cast<Mode>().Where(a => a == Mode.Direct || a == Mode.SetUp).OrderByDescending(a => a.ToString()).ToList() : Enum.GetValues(typeof(Mode)).Cast<Mode>().Where(a => a == Mode.Indirect).OrderBy(a => a.ToString()).ToList();
+            pickermode.ItemsSource = pickermode.IsEnabled == true ? Enum.GetValues(typeof(Mode)).Cast<Mode>().Where(a => a == Mode.Run || a == Mode.SetUp).OrderByDescending(a => a.ToString()).ToList() : Enum.GetValues(typeof(Mode)).Cast<Mode>().Where(a => a == Mode.Indirect).OrderBy(a => a.ToString()).ToList();
             pickermode.SelectedIndex = 1;
         }
 

@@ -60,7 +60,7 @@ namespace GalroTo.views
             }
         }
 
-        public void OnAboutButtonClicked(object sender, WebNavigatingEventArgs e)
+        public void OnAboutButtonClicked(object sender, EventArgs e)
         {
             if (!this.stopFiringEvents)
             {
@@ -85,7 +85,7 @@ namespace GalroTo.views
             }
         }
 
-        private async void OnSyncButtonClicked(object sender, WebNavigatingEventArgs e)
+        private async void OnSyncButtonClicked(object sender, EventArgs e)
         {
             if (!this.stopFiringEvents)
             {
@@ -324,10 +324,8 @@ namespace GalroTo.views
             if (!this.stopFiringEvents)
             {
                 this.stopFiringEvents = true;
-                // This pops the current page and pushes Register. RemovePage then drops the page
-                // just below Register, which leaves Register one level higher in the stack than
-                // Options was. This requires at least two pages on the stack after the push.
-                await Navigation.PopAsync();
+                // This pushes Register, then RemovePage drops the page just below it, this Options
+                // page, so Register takes its place in the stack.
                 await Navigation.PushAsync(new Register());
                 this.Navigation.RemovePage(this.Navigation.NavigationStack[this.Navigation.NavigationStack.Count - 2]);
 
