@@ -455,6 +455,9 @@ namespace GalroTo.BusinessLogic
                     }
 
                     bj = Newtonsoft.Json.JsonConvert.DeserializeObject<global::GalroTo.BusinessEntities.beJob>(Json);
+                    // As in FindOneJobByName_FromDB, a job not yet stored locally is inserted.
+                    if (bj.Job_IdElretix > 0 && SelectOneTablebeJobById(bj.Job_IdElretix).Job_IdElretix < 0)
+                        InsertTablebeJob(bj);
                 }
             catch (Exception ex)
             {

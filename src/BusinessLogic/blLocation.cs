@@ -235,6 +235,9 @@ namespace GalroTo.BusinessLogic
             // empty beLocation, never null.
             if (beLocations.Count > 0)
             {
+                // As in FindOneLocationByLocId, a location not yet stored locally is inserted.
+                if (FindOneLocationByLocId(beLocations[0].Loc_IdElretix, false).Loc_IdElretix <= 0)
+                    InsertTablebeLocation(beLocations[0]);
                 return beLocations[0];
             }
             else

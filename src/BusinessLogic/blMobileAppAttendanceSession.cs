@@ -84,7 +84,10 @@ namespace GalroTo.BusinessLogic
                 Settings.Error = "Network error connection";
             }
             // As in the job twin, the local row receives whatever the object holds now.
-            UpdateTableMobileAppAttSession(mobileAppAttSession);
+            if (mobileAppAttSession.MobileApp_AttSess_Id < 0)
+                InsertTableMobileAppAttSession(mobileAppAttSession);
+            else
+                UpdateTableMobileAppAttSession(mobileAppAttSession);
             return mobileAppAttSession;
         }
 
@@ -135,6 +138,20 @@ namespace GalroTo.BusinessLogic
         }
 
         #region  SQLite Methods
+
+        public bool InsertTableMobileAppAttSession(beMobileAppAttendanceSession mobileAppAttSession)
+        {
+            try
+            {
+                sp = "InsertTableMobileAppAttSession()";
+                connection.Insert(mobileAppAttSession);
+                return true;
+            }
+            catch (Exception ex)
+            {
+                return ExLog.HandleException(ex, sp);
+            }
+        }
 
         public bool UpdateTableMobileAppAttSession(beMobileAppAttendanceSession mobileAppAttSession)
         {

@@ -196,8 +196,12 @@ namespace GalroTo.BusinessLogic
                 Settings.Error = "Network error connection";
             }
             // Runs on every path, including after a failed post, so the local row always receives
-            // whatever state the object holds at this point.
-            UpdateTableMobileAppJobSession(mobileAppJobSession);
+            // whatever state the object holds at this point; a session not yet on the device is
+            // inserted, as in SaveMobileJobSess.
+            if (mobileAppJobSession.MobileApp_JobSess_Id < 0)
+                InsertTableMobileJobSession(mobileAppJobSession);
+            else
+                UpdateTableMobileAppJobSession(mobileAppJobSession);
             return mobileAppJobSession;
         }
 

@@ -22,8 +22,8 @@ namespace GalroTo.Common
 
         /// <summary>
         /// Returns false as soon as the candidate overlaps a listed session. A listed session is
-        /// treated as the candidate itself, and skipped, when either AttSess_Id or AttSess_IdElretix
-        /// matches. Both sessions need a ClockOut value, or .Value throws.
+        /// treated as the candidate itself, and skipped, when its AttSess_Id matches, or its server
+        /// AttSess_IdElretix matches. Both sessions need a ClockOut value, or .Value throws.
         /// </summary>
         public bool VerifiedAttSessOverlapping(List<beAttendanceSession> AttendanceList, beAttendanceSession attendanceSession)
         {
@@ -31,7 +31,7 @@ namespace GalroTo.Common
             {
                 
                 Boolean result = OvarlappedRange(item.ClockIn, item.ClockOut.Value, attendanceSession.ClockIn, attendanceSession.ClockOut.Value);
-                if (result && (item.AttSess_Id != attendanceSession.AttSess_Id && item.AttSess_IdElretix != attendanceSession.AttSess_IdElretix))
+                if (result && (item.AttSess_Id != attendanceSession.AttSess_Id && (item.AttSess_IdElretix != attendanceSession.AttSess_IdElretix || item.AttSess_IdElretix <= 0)))
                 {
                     return false;
                 }
@@ -41,7 +41,7 @@ namespace GalroTo.Common
 
         /// <summary>
         /// Same rule as the attendance check, using job sessions: a listed job counts as the same
-        /// record when either JobSess_Id or JobSess_IdElretix matches. Both need a Stop value.
+        /// record when JobSess_Id, or its server JobSess_IdElretix, matches. Both need a Stop value.
         /// </summary>
         public bool VerifiedJobSessOverlapping(List<beJobSession> JobList, beJobSession jobSession)
         {
@@ -49,7 +49,7 @@ namespace GalroTo.Common
             {
 
                 Boolean result = OvarlappedRange(item.Start, item.Stop.Value, jobSession.Start, jobSession.Stop.Value);
-                if (result && (item.JobSess_Id != jobSession.JobSess_Id && item.JobSess_IdElretix != jobSession.JobSess_IdElretix))
+                if (result && (item.JobSess_Id != jobSession.JobSess_Id && (item.JobSess_IdElretix != jobSession.JobSess_IdElretix || item.JobSess_IdElretix <= 0)))
                 {
                     return false;
                 }

@@ -207,7 +207,7 @@ namespace GalroTo.views
             }
         }
 
-        async Task OnSaveClick(object sender, EventArgs e)
+        async void OnSaveClick(object sender, EventArgs e)
         {
             if (!stopFiringEvents)
             {
@@ -1551,7 +1551,7 @@ namespace GalroTo.views
             });
         }
 
-        public async Task OnScanCodeButtonClicked(object sender, WebNavigatingEventArgs e)
+        public async void OnScanCodeButtonClicked(object sender, EventArgs e)
         {
             if (!stopFiringEvents)
             {

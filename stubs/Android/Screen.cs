@@ -172,7 +172,7 @@ namespace GalroTo.Droid.Phone
                 switch (verb)
                 {
                     case "show": Show(); break;
-                    case "type": Control<InputView>(words[1], true).Text = Rest(2); break;
+                    case "type": Type(Control<InputView>(words[1], true), Rest(2)); break;
                     case "tap": Control<Button>(words[1], true).SendClicked(); break;
                     case "pick": Control<Picker>(words[1], true).SelectedIndex = int.Parse(words[2]); break;
                     case "date": Control<DatePicker>(words[1], true).Date = DateTime.ParseExact(words[2], "yyyy-MM-dd", CultureInfo.InvariantCulture); break;
@@ -196,6 +196,16 @@ namespace GalroTo.Droid.Phone
             {
                 Print("cannot do that: " + command);
             }
+        }
+
+        /// <summary>
+        /// A numeric keyboard has only digits, the decimal point and the signs.
+        /// </summary>
+        static void Type(InputView input, string text)
+        {
+            if (input.Keyboard == Keyboard.Numeric)
+                text = new string(text.Where(c => "0123456789.-+".Contains(c)).ToArray());
+            input.Text = text;
         }
 
         void Answer(bool yes)

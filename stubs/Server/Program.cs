@@ -67,9 +67,7 @@ namespace CompanyServer
                 {
                     var job = Items(d, "Jobs").FirstOrDefault(j => (string)j["Name"] == jobName && (string)j["JobType"] == jobType
                         && (Flag(j, "isActive") || bool.Parse(workOnClosedJobs)));
-                    var answer = job == null ? new JsonObject() : Copy(job);
-                    if (job != null) answer["liveScanned"] = bool.Parse(scanned);
-                    return answer;
+                    return job == null ? new JsonObject() : Copy(job);
                 })));
 
             app.MapGet("/Services/Operation.svc/GetOperations/{jobType}/{empId}/{workOnClosedOperations}", (string jobType, int empId, string workOnClosedOperations) =>
@@ -87,12 +85,7 @@ namespace CompanyServer
                 })));
 
             app.MapGet("/Services/Location.svc/GetLocationsByLocId/{locId}/{scanned}", (long locId, string scanned) =>
-                Json(store.Read(d =>
-                {
-                    var found = Items(d, "Locations").Where(l => (long)l["Loc_IdElretix"] == locId).Select(Copy).ToArray();
-                    foreach (var location in found) location["liveScanned"] = bool.Parse(scanned);
-                    return new JsonArray(found);
-                })));
+                Json(store.Read(d => new JsonArray(Items(d, "Locations").Where(l => (long)l["Loc_IdElretix"] == locId).Select(Copy).ToArray()))));
 
             app.MapGet("/Services/Employee.svc/GetEmployee/{employeeId}", (string employeeId) =>
                 Json(store.Read(d => Copy(Items(d, "Employees").FirstOrDefault(e => (string)e["EmployeeId"] == employeeId)) ?? new JsonObject())));

@@ -105,6 +105,9 @@ namespace GalroTo.Tests
             var list = new System.Collections.Generic.List<beAttendanceSession> { morning };
             Assert.True(common.VerifiedAttSessOverlapping(list, new beAttendanceSession { AttSess_Id = 2, AttSess_IdElretix = 12, ClockIn = day.AddHours(12), ClockOut = day.AddHours(13) }));
             Assert.False(common.VerifiedAttSessOverlapping(list, new beAttendanceSession { AttSess_Id = 2, AttSess_IdElretix = 12, ClockIn = day.AddHours(11), ClockOut = day.AddHours(13) }));
+            // Sessions not yet on the server share the server id -1 and still overlap.
+            var local = new System.Collections.Generic.List<beAttendanceSession> { new beAttendanceSession { AttSess_Id = 1, ClockIn = day.AddHours(8), ClockOut = day.AddHours(12) } };
+            Assert.False(common.VerifiedAttSessOverlapping(local, new beAttendanceSession { ClockIn = day.AddHours(11), ClockOut = day.AddHours(13) }));
             // The session being edited does not overlap itself.
             Assert.True(common.VerifiedAttSessOverlapping(list, new beAttendanceSession { AttSess_Id = 1, AttSess_IdElretix = 11, ClockIn = day.AddHours(9), ClockOut = day.AddHours(13) }));
         }

@@ -58,5 +58,13 @@ namespace GalroTo.Tests
         {
             return RequestAccess() + LogIn();
         }
+
+        /// <summary>
+        /// The rows of a table in the phone's SQLite file.
+        /// </summary>
+        public static System.Collections.Generic.List<T> Table<T>() where T : new()
+        {
+            return new SQLite.SQLiteConnection(Path.Combine(DB.Folder, g_enm_DatabaseName.elretix.ToString()), true).Table<T>().ToList();
+        }
     }
 }

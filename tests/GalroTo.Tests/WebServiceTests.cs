@@ -49,7 +49,6 @@ namespace GalroTo.Tests
 
             var location = await new blLocation().GetLocationById_FromWebService(304, true);
             Assert.Equal("Quality lab", location.Name);
-            Assert.True(location.liveScanned);
 
             var scanned = await new blJob().FindOneJobByName_FromWebService("J400$L1$$", false, true);
             Assert.Equal(105, scanned.Job_IdElretix);
