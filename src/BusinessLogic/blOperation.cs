@@ -245,8 +245,7 @@ namespace GalroTo.BusinessLogic
                 var client = new HttpClient { MaxResponseContentBufferSize = 256000 };
                 client.DefaultRequestHeaders.Accept.Clear();
                 client.DefaultRequestHeaders.Accept.Add(new MediaTypeWithQualityHeaderValue("application/json"));
-                // The path segments are job id, employee id and the closed-operations flag. This
-                // method reads nothing from SQLite and does not write to it.
+                // The path segments are job id, employee id and the closed-operations flag.
                 var feed = await client.GetStringAsync(url + "GetOperationsByJobId/" + job_Id.ToString() + "/" + Settings.Emp_Id + "/" + Settings.WorkOnClosedOperations.ToString());
                 if (feed == null)
                 {
@@ -254,6 +253,13 @@ namespace GalroTo.BusinessLogic
                     return ListBeOperation;
                 }
                 ListBeOperation = JsonConvert.DeserializeObject<List<beOperation>>(feed);
+                // As in GetOperationByJobId, each operation not yet stored locally is inserted.
+                foreach (beOperation beo in ListBeOperation)
+                {
+                    beo.liveScanned = scanned;
+                    if (FindOneOperationByOperId(beo.Oper_IdElretix, false).Oper_IdElretix < 0)
+                        InsertTablebeOperation(beo);
+                }
             }
             catch (Exception ex)
             {

@@ -242,6 +242,12 @@ namespace GalroTo.Tests
             Assert.Contains("locationpicker (Picker): selected 0\n      0 Quality lab", screen);
             Phone.Run("time tp_jobstart 08:00", "time tp_jobstop 09:00", "tap SaveJob");
             Assert.Equal(105, Phone.Table<beJobSession>().Single().Job_Id);
+
+            // The fetched job and operation stay on the phone, so the time sheet opens on that job.
+            Phone.Launch();
+            string reopened = Phone.LogIn() + Phone.Run("tap btnOTC", "tab 2", "show");
+            Assert.DoesNotContain("[crash]", reopened);
+            Assert.Contains("TodoJobs (ListView): 1 rows", reopened);
         }
 
         [Fact]
