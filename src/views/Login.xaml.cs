@@ -37,6 +37,7 @@ namespace GalroTo.views
             string code = CrossMultilingual.Current.DeviceCultureInfo.EnglishName;
             NavigationPage.SetHasNavigationBar(this, false);
             LoadGlobalParametersWebService();
+            LoadEmployeeInformation();
             company.Text = Helpers.Settings.CompanyName;
             company.IsEnabled = false;
             checkGPSPermission();
@@ -223,7 +224,12 @@ namespace GalroTo.views
                 {
                     if (await DisplayAlert("Network error connection", "Do you wan't to continue offline?", "Yes", "No"))
                     {
-                        if (!m_blEmployee.IsTableEmptyAsync())
+                        if (string.IsNullOrEmpty(employeeid.Text) || string.IsNullOrEmpty(password.Text))
+                        {
+                            await DisplayAlert(string.Empty, "Fields required", "OK");
+                            UserDialogs.Instance.HideLoading();
+                        }
+                        else if (!m_blEmployee.IsTableEmptyAsync())
                         {
                             await m_blEmployee.GetEmployee(employeeid.Text.Trim(), password.Text.Trim(), true, true, true);
                             m_blEmployee.SelectOneTablebeEmployeeAsync(employeeid.Text.Trim());
@@ -316,7 +322,7 @@ namespace GalroTo.views
 
         public async Task ValidateEmployeeAsync(beEmployee emp)
         {
-            if (emp.EmployeeId != null && emp.EmployeeId.ToLower() == employeeid.Text.Trim().ToLower() && emp.Password == CommonFunctions.Encrypt(password.Text, true))
+            if (emp.EmployeeId != null && emp.EmployeeId.ToLower() == employeeid.Text.Trim().ToLower() && emp.Password == CommonFunctions.Encrypt(password.Text.Trim(), true))
             {
 
                 if (emp.MobileAppAccess == false)
@@ -396,8 +402,8 @@ namespace GalroTo.views
                             if (!connectivity.DoIHaveInternet())
                             {
                                 emp.IsLocked = true;
-                                m_blEmployee.UpdateTablebeemployee(emp);
                                 emp.SendInformationtoElretix = true;
+                                m_blEmployee.UpdateTablebeemployee(emp);
                             }
                             else
                             {
@@ -411,6 +417,10 @@ namespace GalroTo.views
                             Helpers.Settings.CurrentPasswordAttempts = 0;
                             await DisplayAlert("Locked", "Please see your supervisor to unlock your system status.", "OK");
                         }
+                    }
+                    else
+                    {
+                        await DisplayAlert("Wrong credentials", "Please verify your information.", "OK");
                     }
                 }
                 else
@@ -437,7 +447,7 @@ namespace GalroTo.views
 
         public async Task showAlertAsync(string message)
         {
-            UserDialogs.Instance.Alert(message);
+            await UserDialogs.Instance.AlertAsync(message);
         }
     }
 }

@@ -467,8 +467,8 @@ namespace GalroTo.views
             tp_jobstart.Time = attSess.ClockIn.TimeOfDay;
             tp_jobstop.Time = attSess.ClockOut.Value.TimeOfDay;
             ResetValuesJob(false, false);
-            EditJob.IsEnabled = m_AttSessionSelected.IsConfirmed == false;
-            AddJob.IsEnabled = m_AttSessionSelected.IsConfirmed == false;
+            EditJob.IsEnabled = attSess.IsConfirmed == false;
+            AddJob.IsEnabled = attSess.IsConfirmed == false;
             CurrentPage = Children[2];
         }
 
@@ -512,7 +512,7 @@ namespace GalroTo.views
                 var answer = await DisplayAlert(string.Empty, "Send records to Elretix for selected day?", "Confirm", "Cancel");
                 if (answer)
                 {
-                    ProcessConfirmAtt((beAttendanceSession)TodoAttendance.SelectedItem);
+                    await ProcessConfirmAtt((beAttendanceSession)TodoAttendance.SelectedItem);
                 }
                 stopFiringEvents = false;
             }
@@ -565,7 +565,7 @@ namespace GalroTo.views
                     {
                         foreach (var item in confirmAttList)
                         {
-                            ProcessConfirmAtt(item);
+                            await ProcessConfirmAtt(item);
                         }
                     }
                     UserDialogs.Instance.HideLoading();
@@ -596,160 +596,169 @@ namespace GalroTo.views
             }
             if (connectivity.DoIHaveInternet())
             {
-                // Settings.IsRunning also gates CheckAllLogsAsync, so the biometric export does
-                // not run during sync. An exception before the reset leaves it set to true.
-                Settings.IsRunning = true;
+                sp = "processSync";
+                try
+                {
+                    // Settings.IsRunning also gates CheckAllLogsAsync, so the biometric export does
+                    // not run during sync. The catch below resets it when an exception is thrown.
+                    Settings.IsRunning = true;
 
-                DateTime today = DateTime.Now;
-                DateTime nextDate = today.AddDays(Settings.ShowDataDaysNext).Date;
-                DateTime prevDate = today.AddDays(-Settings.ShowDataDaysBack).Date;
-                List<beMobileAppAttendanceSession> checkUpdateAttSessionRecords = await m_blMobileAppAttendanceSession.SelectAllRecordsToUpdateWebService(prevDate, nextDate, Settings.Emp_Id, true);
-                int cont = 0;
-                if (showMessages)
-                {
-                    UserDialogs.Instance.ShowLoading("Retrieving records from KB...");
-                }
-                foreach (var item in checkUpdateAttSessionRecords)
-                {
-                    cont += 1;
+                    DateTime today = DateTime.Now;
+                    DateTime nextDate = today.AddDays(Settings.ShowDataDaysNext).Date;
+                    DateTime prevDate = today.AddDays(-Settings.ShowDataDaysBack).Date;
+                    List<beMobileAppAttendanceSession> checkUpdateAttSessionRecords = await m_blMobileAppAttendanceSession.SelectAllRecordsToUpdateWebService(prevDate, nextDate, Settings.Emp_Id, true);
+                    int cont = 0;
                     if (showMessages)
                     {
-                        UserDialogs.Instance.ShowLoading("Attendance: Updating record " + cont + " of " + checkUpdateAttSessionRecords.Count);
+                        UserDialogs.Instance.ShowLoading("Retrieving records from KB...");
                     }
-                    beMobileAppAttendanceSession mobileApp = new beMobileAppAttendanceSession();
-                    mobileApp = m_blMobileAppAttendanceSession.FindOne_ByMobileApp_AttSessId(item.Phone_AttSessId);
-                    beAttendanceSession attSess = m_blAttendanceSession.FindOneAttendanceSessionByIdLocalDB(item.Phone_AttSessId);
-                    DateTime clockin = default(DateTime);
-                    DateTime clockout = default(DateTime);
-                    string note = string.Empty;
-                    bool isActive = true;
-
-                    mobileApp.ElretixAttSess_Id = item.ElretixAttSess_Id;
-                    mobileApp.BaseDate = item.BaseDate;
-                    mobileApp.ChangedDate = item.ChangedDate;
-                    mobileApp.Details = item.Details;
-                    mobileApp.IsActive = item.IsActive;
-                    mobileApp.IsConfirmed = item.IsConfirmed;
-                    mobileApp.Emp_Id = item.Emp_Id;
-                    mobileApp.ElretixMobileApp_AttSess_Id = item.ElretixMobileApp_AttSess_Id;
-                    // UpdatePhone false marks the copy as coming from the server, not as a pending
-                    // phone change.
-                    mobileApp.UpdatePhone = false;
-                    m_blMobileAppAttendanceSession.SaveMobileAttSessionWebService(mobileApp);
-
-                    attSess.AttSess_IdElretix = item.ElretixAttSess_Id;
-
-                    // Details holds an Attendance XML element. With several elements the last one
-                    // wins. A missing ClockIn, ClockOut or Note element throws. IsActive is
-                    // optional and defaults to true.
-                    XDocument doc = XDocument.Parse(mobileApp.Details);
-                    foreach (var att in doc.Elements("Attendance"))
+                    foreach (var item in checkUpdateAttSessionRecords)
                     {
-                        clockin = Convert.ToDateTime(att.Element("ClockIn").Value);
-                        clockout = Convert.ToDateTime(att.Element("ClockOut").Value);
-                        note = att.Element("Note").Value.ToString();
-                        if (att.Element("IsActive") != null)
+                        cont += 1;
+                        if (showMessages)
                         {
-                            isActive = Convert.ToBoolean(att.Element("IsActive").Value);
+                            UserDialogs.Instance.ShowLoading("Attendance: Updating record " + cont + " of " + checkUpdateAttSessionRecords.Count);
                         }
-                    }
-                    attSess.ClockIn = clockin;
-                    attSess.ClockOut = clockout;
-                    attSess.Note = note;
-                    attSess.IsActive = isActive;
-                    m_blAttendanceSession.UpdateTableAttendanceSession(attSess);
-                }
-                if (showMessages)
-                {
-                    UserDialogs.Instance.HideLoading();
-                }
+                        beMobileAppAttendanceSession mobileApp = new beMobileAppAttendanceSession();
+                        mobileApp = m_blMobileAppAttendanceSession.FindOne_ByMobileApp_AttSessId(item.Phone_AttSessId);
+                        beAttendanceSession attSess = m_blAttendanceSession.FindOneAttendanceSessionByIdLocalDB(item.Phone_AttSessId);
+                        DateTime clockin = default(DateTime);
+                        DateTime clockout = default(DateTime);
+                        string note = string.Empty;
+                        bool isActive = true;
 
-                List<beMobileAppJobSession> checkUpdateJobSessionRecords = await m_blMobileAppJobSession.SelectAllRecordsToUpdateWebService(prevDate, nextDate, Settings.Emp_Id);
-                cont = 0;
-                foreach (var item in checkUpdateJobSessionRecords)
-                {
-                    cont += 1;
+                        mobileApp.ElretixAttSess_Id = item.ElretixAttSess_Id;
+                        mobileApp.BaseDate = item.BaseDate;
+                        mobileApp.ChangedDate = item.ChangedDate;
+                        mobileApp.Details = item.Details;
+                        mobileApp.IsActive = item.IsActive;
+                        mobileApp.IsConfirmed = item.IsConfirmed;
+                        mobileApp.Emp_Id = item.Emp_Id;
+                        mobileApp.ElretixMobileApp_AttSess_Id = item.ElretixMobileApp_AttSess_Id;
+                        // UpdatePhone false marks the copy as coming from the server, not as a pending
+                        // phone change.
+                        mobileApp.UpdatePhone = false;
+                        m_blMobileAppAttendanceSession.SaveMobileAttSessionWebService(mobileApp);
+
+                        attSess.AttSess_IdElretix = item.ElretixAttSess_Id;
+
+                        // Details holds an Attendance XML element. With several elements the last one
+                        // wins. A missing ClockIn, ClockOut or Note element throws. IsActive is
+                        // optional and defaults to true.
+                        XDocument doc = XDocument.Parse(mobileApp.Details);
+                        foreach (var att in doc.Elements("Attendance"))
+                        {
+                            clockin = Convert.ToDateTime(att.Element("ClockIn").Value);
+                            clockout = Convert.ToDateTime(att.Element("ClockOut").Value);
+                            note = att.Element("Note").Value.ToString();
+                            if (att.Element("IsActive") != null)
+                            {
+                                isActive = Convert.ToBoolean(att.Element("IsActive").Value);
+                            }
+                        }
+                        attSess.ClockIn = clockin;
+                        attSess.ClockOut = clockout;
+                        attSess.Note = note;
+                        attSess.IsActive = isActive;
+                        m_blAttendanceSession.UpdateTableAttendanceSession(attSess);
+                    }
                     if (showMessages)
                     {
-                        UserDialogs.Instance.ShowLoading("Job Session: Updating record " + cont + " of " + checkUpdateJobSessionRecords.Count);
+                        UserDialogs.Instance.HideLoading();
                     }
-                    beMobileAppJobSession mobileApp = new beMobileAppJobSession();
-                    mobileApp = m_blMobileAppJobSession.FindOne_ByMobileApp_JobSessId(item.Phone_JobSessId);
-                    beJobSession JobSess = m_blJobSession.FindOneJobSessionByIdLocalDB(item.Phone_JobSessId);
-                    long job = -1;
-                    DateTime start = default(DateTime);
-                    DateTime stop = default(DateTime);
-                    long operationId = -1;
-                    long locationId = -1;
-                    string operationName = string.Empty;
-                    bool isComplete = false;
-                    string mode = string.Empty;
-                    decimal? qty = null;
-                    string note = string.Empty;
-                    bool isActive = true;
 
-                    mobileApp.ElretixAttSess_Id = item.ElretixAttSess_Id;
-                    mobileApp.Elretix_JobSessId = item.Elretix_JobSessId;
-                    mobileApp.BaseDate = item.BaseDate;
-                    mobileApp.ChangedDate = item.ChangedDate;
-                    mobileApp.Details = item.Details;
-                    mobileApp.IsActive = item.IsActive;
-                    mobileApp.IsConfirmed = item.IsConfirmed;
-                    mobileApp.Emp_Id = item.Emp_Id;
-                    mobileApp.UpdatePhone = false;
-                    m_blMobileAppJobSession.SaveMobileJobSessionWebService(mobileApp);
-
-                    // Local job sessions receive the server ids, so later saves take the
-                    // UpdateJobSession path.
-                    JobSess.JobSess_IdElretix = mobileApp.Elretix_JobSessId;
-                    JobSess.AttSess_IdElretix = mobileApp.ElretixAttSess_Id;
-                    // Details holds a Job XML element parsed the same way as attendance. An empty
-                    // Quantity becomes null instead of 0.
-                    XDocument doc = XDocument.Parse(mobileApp.Details);
-                    foreach (var att in doc.Elements("Job"))
+                    List<beMobileAppJobSession> checkUpdateJobSessionRecords = await m_blMobileAppJobSession.SelectAllRecordsToUpdateWebService(prevDate, nextDate, Settings.Emp_Id);
+                    cont = 0;
+                    foreach (var item in checkUpdateJobSessionRecords)
                     {
-                        job = Convert.ToInt64(att.Element("Job_Id").Value);
-                        start = Convert.ToDateTime(att.Element("JobStart").Value);
-                        stop = Convert.ToDateTime(att.Element("JobStop").Value);
-                        operationId = Convert.ToInt64(att.Element("Oper_Id").Value);
-                        operationName = att.Element("OperationName").Value.ToString();
-                        isComplete = Convert.ToBoolean(att.Element("OperComplete").Value);
-                        locationId = Convert.ToInt64(att.Element("Loc_Id").Value);
-                        mode = att.Element("Mode").Value.ToString();
-                        qty = att.Element("Quantity").Value.Length == 0 ? null : (decimal?)Convert.ToDecimal(att.Element("Quantity").Value);
-                        note = att.Element("Note").Value.ToString();
-                        if (att.Element("IsActive") != null)
+                        cont += 1;
+                        if (showMessages)
                         {
-                            isActive = Convert.ToBoolean(att.Element("IsActive").Value);
+                            UserDialogs.Instance.ShowLoading("Job Session: Updating record " + cont + " of " + checkUpdateJobSessionRecords.Count);
                         }
-                    }
+                        beMobileAppJobSession mobileApp = new beMobileAppJobSession();
+                        mobileApp = m_blMobileAppJobSession.FindOne_ByMobileApp_JobSessId(item.Phone_JobSessId);
+                        beJobSession JobSess = m_blJobSession.FindOneJobSessionByIdLocalDB(item.Phone_JobSessId);
+                        long job = -1;
+                        DateTime start = default(DateTime);
+                        DateTime stop = default(DateTime);
+                        long operationId = -1;
+                        long locationId = -1;
+                        string operationName = string.Empty;
+                        bool isComplete = false;
+                        string mode = string.Empty;
+                        decimal? qty = null;
+                        string note = string.Empty;
+                        bool isActive = true;
 
-                    JobSess.Job_Id = job;
-                    JobSess.Start = start;
-                    JobSess.Stop = stop;
-                    JobSess.Oper_Id = operationId;
-                    JobSess.OperationName = operationName;
-                    JobSess.OperComplete = isComplete;
-                    JobSess.Loc_Id = locationId;
-                    JobSess.Mode = mode;
-                    JobSess.Quantity = qty;
-                    JobSess.Note = note;
-                    JobSess.IsActive = isActive;
-                    m_blJobSession.UpdateTableJobSession(JobSess);
+                        mobileApp.ElretixAttSess_Id = item.ElretixAttSess_Id;
+                        mobileApp.Elretix_JobSessId = item.Elretix_JobSessId;
+                        mobileApp.BaseDate = item.BaseDate;
+                        mobileApp.ChangedDate = item.ChangedDate;
+                        mobileApp.Details = item.Details;
+                        mobileApp.IsActive = item.IsActive;
+                        mobileApp.IsConfirmed = item.IsConfirmed;
+                        mobileApp.Emp_Id = item.Emp_Id;
+                        mobileApp.UpdatePhone = false;
+                        m_blMobileAppJobSession.SaveMobileJobSessionWebService(mobileApp);
+
+                        // Local job sessions receive the server ids, so later saves take the
+                        // UpdateJobSession path.
+                        JobSess.JobSess_IdElretix = mobileApp.Elretix_JobSessId;
+                        JobSess.AttSess_IdElretix = mobileApp.ElretixAttSess_Id;
+                        // Details holds a Job XML element parsed the same way as attendance. An empty
+                        // Quantity becomes null instead of 0.
+                        XDocument doc = XDocument.Parse(mobileApp.Details);
+                        foreach (var att in doc.Elements("Job"))
+                        {
+                            job = Convert.ToInt64(att.Element("Job_Id").Value);
+                            start = Convert.ToDateTime(att.Element("JobStart").Value);
+                            stop = Convert.ToDateTime(att.Element("JobStop").Value);
+                            operationId = Convert.ToInt64(att.Element("Oper_Id").Value);
+                            operationName = att.Element("OperationName").Value.ToString();
+                            isComplete = Convert.ToBoolean(att.Element("OperComplete").Value);
+                            locationId = Convert.ToInt64(att.Element("Loc_Id").Value);
+                            mode = att.Element("Mode").Value.ToString();
+                            qty = att.Element("Quantity").Value.Length == 0 ? null : (decimal?)Convert.ToDecimal(att.Element("Quantity").Value);
+                            note = att.Element("Note").Value.ToString();
+                            if (att.Element("IsActive") != null)
+                            {
+                                isActive = Convert.ToBoolean(att.Element("IsActive").Value);
+                            }
+                        }
+
+                        JobSess.Job_Id = job;
+                        JobSess.Start = start;
+                        JobSess.Stop = stop;
+                        JobSess.Oper_Id = operationId;
+                        JobSess.OperationName = operationName;
+                        JobSess.OperComplete = isComplete;
+                        JobSess.Loc_Id = locationId;
+                        JobSess.Mode = mode;
+                        JobSess.Quantity = qty;
+                        JobSess.Note = note;
+                        JobSess.IsActive = isActive;
+                        m_blJobSession.UpdateTableJobSession(JobSess);
+                    }
+                    if (showMessages)
+                    {
+                        UserDialogs.Instance.HideLoading();
+                    }
+                    Settings.IsRunning = false;
+                    // The calendar is rebuilt only when the server returned changes.
+                    if (checkUpdateJobSessionRecords.Count > 0 || checkUpdateAttSessionRecords.Count > 0)
+                    {
+                        InitializeCalendar();
+                    }
+                    if (showMessages)
+                    {
+                        await DisplayAlert("", "Records updated", "OK");
+                    }
                 }
-                if (showMessages)
+                catch (Exception ex)
                 {
-                    UserDialogs.Instance.HideLoading();
-                }
-                Settings.IsRunning = false;
-                // The calendar is rebuilt only when the server returned changes.
-                if (checkUpdateJobSessionRecords.Count > 0 || checkUpdateAttSessionRecords.Count > 0)
-                {
-                    InitializeCalendar();
-                }
-                if (showMessages)
-                {
-                    await DisplayAlert("", "Records updated", "OK");
+                    ExLog.HandleException(ex, sp);
+                    Settings.IsRunning = false;
                 }
             }
             else
@@ -800,7 +809,7 @@ namespace GalroTo.views
         /// then marks the session confirmed locally and locks the form. The original times are sent
         /// equal to the current ones.
         /// </summary>
-        private async void ProcessConfirmAtt(beAttendanceSession AttObj)
+        private async Task ProcessConfirmAtt(beAttendanceSession AttObj)
         {
             beMobileAppAttendanceSession mobileApp = m_blMobileAppAttendanceSession.FindOne_ByMobileApp_AttSessId(AttObj.AttSess_Id);
 
@@ -1081,6 +1090,7 @@ namespace GalroTo.views
             // calling EditJob_Clicked.
             stopFiringEvents = true;
             jobId.Text = JobObj.JobSess_Id.ToString();
+            jobIdElretix.Text = JobObj.JobSess_IdElretix.ToString();
             attId.Text = JobObj.AttSess_Id.ToString();
             attIdElretix.Text = JobObj.AttSess_IdElretix.ToString();
 
@@ -1130,10 +1140,10 @@ namespace GalroTo.views
             DateTime dateEnd = date.Date + timeSpan.Add(new TimeSpan(23, 59, 59));
 
             TodoAtt = m_blAttendanceSession.FindOneAttendanceSessionByDate(date.Date, true);
-            // Unlike LoadListView, this keeps only sessions that both start and end inside the
-            // day, and selects the first one.
-            TodoAttendance.ItemsSource = TodoAtt != null && TodoAtt.Any() ? TodoAtt.Where(a => a.ClockIn >= dateStart && a.ClockOut < dateEnd && a.Emp_Id == Settings.Emp_Id) : null;
-            TodoAttendance.SelectedItem = TodoAtt.Where(a => a.ClockIn >= dateStart && a.ClockOut < dateEnd && a.Emp_Id == Settings.Emp_Id).FirstOrDefault();
+            // Unlike LoadListView, this keeps only sessions that start inside the day, and selects
+            // the first one.
+            TodoAttendance.ItemsSource = TodoAtt != null && TodoAtt.Any() ? TodoAtt.Where(a => a.ClockIn >= dateStart && a.ClockIn < dateEnd && a.Emp_Id == Settings.Emp_Id) : null;
+            TodoAttendance.SelectedItem = TodoAtt.Where(a => a.ClockIn >= dateStart && a.ClockIn < dateEnd && a.Emp_Id == Settings.Emp_Id).FirstOrDefault();
 
             var attSessId = (isCalendarClick && string.IsNullOrEmpty(attId.Text) ? TodoAtt.Any() ? TodoAtt.FirstOrDefault().AttSess_Id.ToString() : "" :
                 (string.IsNullOrEmpty(attId.Text) ? "" : attId.Text));
@@ -1383,7 +1393,7 @@ namespace GalroTo.views
                 tp_jobstop.Time = SelectedItem.Stop.Value.TimeOfDay;
 
                 //load the operation picker
-                var operation = ((List<beOperation>)operationpicker.ItemsSource).Where(a => a.Oper_IdElretix == SelectedItem.Oper_Id).FirstOrDefault();
+                var operation = ((List<beOperation>)operationpicker.ItemsSource)?.Where(a => a.Oper_IdElretix == SelectedItem.Oper_Id).FirstOrDefault();
                 if (operation == null)
                 {
                     var _allBeOperation = m_blOperation.SelectTableOperation();
@@ -1401,7 +1411,7 @@ namespace GalroTo.views
                 operationpicker.SelectedItem = operation;
 
                 //load the location picker
-                var location = ((List<beLocation>)locationpicker.ItemsSource).Where(a => a.Loc_IdElretix == SelectedItem.Loc_Id).FirstOrDefault();
+                var location = ((List<beLocation>)locationpicker.ItemsSource)?.Where(a => a.Loc_IdElretix == SelectedItem.Loc_Id).FirstOrDefault();
                 locationpicker.SelectedItem = location;
 
                 pickermode.SelectedItem = ((List<Mode>)pickermode.ItemsSource).Where(a => Enum.GetName(typeof(Mode), a) == SelectedItem.Mode).FirstOrDefault();
@@ -1695,7 +1705,7 @@ namespace GalroTo.views
                         if (job.Job_IdElretix > 0)
                         {
                             var beOperations = await m_blOperation.GetOperationByJobId_FromWebService(job.Job_IdElretix, Helpers.Settings.WorkOnClosedOperations, true);
-                            operation = beOperations.Where(a => a.idJob == job.Job_IdElretix).FirstOrDefault();
+                            operation = beOperations.Where(a => a.idJob == job.Job_IdElretix && a.Name == m_scannedOperation).FirstOrDefault();
                             operationpicker.ItemsSource = beOperations;
                             operationpicker.IsEnabled = operationpicker.Items.Count > 0;
                             await m_blLocation.GetLocationById_FromWebService(operation.Loc_IdElretix, true);

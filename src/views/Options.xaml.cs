@@ -119,141 +119,149 @@ namespace GalroTo.views
             }
             if (connectivity.DoIHaveInternet())
             {
-                // Settings.IsRunning marks a pass in progress. It is cleared only on the path that
-                // finishes both loops, so an exception inside a loop leaves it set, leaves
-                // stopFiringEvents set and leaves the loading dialog showing.
-                Settings.IsRunning = true;
-                DateTime nextDate = DateTime.Now.AddDays(Settings.ShowDataDaysNext).Date;
-                // Both bounds are truncated to midnight by .Date, so the window does not depend on
-                // the time of day the sync starts.
-                DateTime prevDate = DateTime.Now.AddDays(-Settings.ShowDataDaysBack).Date;
-
-                //Check Attendance Session Records to Update in my Web Services
-                List<beMobileAppAttendanceSession> checkUpdateAttSessionRecords = await m_blMobileAppAttendanceSession.SelectAllRecordsToUpdateWebService(prevDate, nextDate, Settings.Emp_Id, true);
-                int currentRecord = 0;
-                UserDialogs.Instance.ShowLoading("Starting process...");
-                foreach (beMobileAppAttendanceSession attRecord in checkUpdateAttSessionRecords)
+                sp = "processSync";
+                try
                 {
-                    currentRecord++;
-                    // The progress counter is 1-based, so the text reads "1 of N" through "N of
-                    // N". The loop does nothing when the list is empty.
-                    UserDialogs.Instance.ShowLoading("Attendance: Updating record " + currentRecord + " of " + checkUpdateAttSessionRecords.Count);
-                    beMobileAppAttendanceSession recordToUpdate = new beMobileAppAttendanceSession();
-                    recordToUpdate = m_blMobileAppAttendanceSession.FindOne_ByMobileApp_AttSessId(attRecord.Phone_AttSessId);
-                    beAttendanceSession attToUpdate = m_blAttendanceSession.FindOneAttendanceSessionByIdLocalDB(attRecord.Phone_AttSessId);
-                    DateTime clockIn = new DateTime();
-                    DateTime clockOut = new DateTime();
-                    string note = string.Empty;
-                    recordToUpdate.ElretixAttSess_Id = attRecord.ElretixAttSess_Id;
-                    recordToUpdate.BaseDate = attRecord.BaseDate;
-                    recordToUpdate.ChangedDate = attRecord.ChangedDate;
-                    recordToUpdate.Details = attRecord.Details;
-                    recordToUpdate.IsActive = attRecord.IsActive;
-                    recordToUpdate.IsConfirmed = attRecord.IsConfirmed;
-                    recordToUpdate.Emp_Id = attRecord.Emp_Id;
-                    recordToUpdate.ElretixMobileApp_AttSess_Id = attRecord.ElretixMobileApp_AttSess_Id;
-                    // UpdatePhone is cleared before the record is saved back to the web service.
-                    // Presumably this keeps the same record from being offered for update again.
-                    recordToUpdate.UpdatePhone = false;
-                    await m_blMobileAppAttendanceSession.SaveMobileAttSessionWebService(recordToUpdate);
-                    // attToUpdate comes from the local database by the phone-side id. If no local
-                    // row exists for that id, this assignment fails and the rest of the pass is
-                    // skipped.
-                    attToUpdate.AttSess_IdElretix = attRecord.ElretixAttSess_Id;
+                    // Settings.IsRunning marks a pass in progress. It is cleared when both loops
+                    // finish, or by the catch below when one throws; the exception is logged.
+                    Settings.IsRunning = true;
+                    DateTime nextDate = DateTime.Now.AddDays(Settings.ShowDataDaysNext).Date;
+                    // Both bounds are truncated to midnight by .Date, so the window does not depend on
+                    // the time of day the sync starts.
+                    DateTime prevDate = DateTime.Now.AddDays(-Settings.ShowDataDaysBack).Date;
 
-
-                    //Check XML Details to update Attendance Record
-                    XDocument doc = XDocument.Parse(recordToUpdate.Details);
-                    foreach (XElement el in doc.Elements("Attendance"))
+                    //Check Attendance Session Records to Update in my Web Services
+                    List<beMobileAppAttendanceSession> checkUpdateAttSessionRecords = await m_blMobileAppAttendanceSession.SelectAllRecordsToUpdateWebService(prevDate, nextDate, Settings.Emp_Id, true);
+                    int currentRecord = 0;
+                    UserDialogs.Instance.ShowLoading("Starting process...");
+                    foreach (beMobileAppAttendanceSession attRecord in checkUpdateAttSessionRecords)
                     {
-                        // Convert.ToDateTime parses with the current culture. If ClockIn, ClockOut
-                        // or Note is missing, Element returns null and .Value throws.
-                        clockIn = Convert.ToDateTime(el.Element("ClockIn").Value);
-                        clockOut = Convert.ToDateTime(el.Element("ClockOut").Value);
-                        note = el.Element("Note").Value.ToString();
+                        currentRecord++;
+                        // The progress counter is 1-based, so the text reads "1 of N" through "N of
+                        // N". The loop does nothing when the list is empty.
+                        UserDialogs.Instance.ShowLoading("Attendance: Updating record " + currentRecord + " of " + checkUpdateAttSessionRecords.Count);
+                        beMobileAppAttendanceSession recordToUpdate = new beMobileAppAttendanceSession();
+                        recordToUpdate = m_blMobileAppAttendanceSession.FindOne_ByMobileApp_AttSessId(attRecord.Phone_AttSessId);
+                        beAttendanceSession attToUpdate = m_blAttendanceSession.FindOneAttendanceSessionByIdLocalDB(attRecord.Phone_AttSessId);
+                        DateTime clockIn = new DateTime();
+                        DateTime clockOut = new DateTime();
+                        string note = string.Empty;
+                        recordToUpdate.ElretixAttSess_Id = attRecord.ElretixAttSess_Id;
+                        recordToUpdate.BaseDate = attRecord.BaseDate;
+                        recordToUpdate.ChangedDate = attRecord.ChangedDate;
+                        recordToUpdate.Details = attRecord.Details;
+                        recordToUpdate.IsActive = attRecord.IsActive;
+                        recordToUpdate.IsConfirmed = attRecord.IsConfirmed;
+                        recordToUpdate.Emp_Id = attRecord.Emp_Id;
+                        recordToUpdate.ElretixMobileApp_AttSess_Id = attRecord.ElretixMobileApp_AttSess_Id;
+                        // UpdatePhone is cleared before the record is saved back to the web service.
+                        // Presumably this keeps the same record from being offered for update again.
+                        recordToUpdate.UpdatePhone = false;
+                        await m_blMobileAppAttendanceSession.SaveMobileAttSessionWebService(recordToUpdate);
+                        // attToUpdate comes from the local database by the phone-side id. If no local
+                        // row exists for that id, this assignment fails and the rest of the pass is
+                        // skipped; the catch below logs it.
+                        attToUpdate.AttSess_IdElretix = attRecord.ElretixAttSess_Id;
+
+
+                        //Check XML Details to update Attendance Record
+                        XDocument doc = XDocument.Parse(recordToUpdate.Details);
+                        foreach (XElement el in doc.Elements("Attendance"))
+                        {
+                            // Convert.ToDateTime parses with the current culture. If ClockIn, ClockOut
+                            // or Note is missing, Element returns null and .Value throws.
+                            clockIn = Convert.ToDateTime(el.Element("ClockIn").Value);
+                            clockOut = Convert.ToDateTime(el.Element("ClockOut").Value);
+                            note = el.Element("Note").Value.ToString();
+                        }
+                        attToUpdate.ClockIn = clockIn;
+                        attToUpdate.ClockOut = clockOut;
+                        attToUpdate.Note = note;
+                        m_blAttendanceSession.UpdateTableAttendanceSession(attToUpdate);
                     }
-                    attToUpdate.ClockIn = clockIn;
-                    attToUpdate.ClockOut = clockOut;
-                    attToUpdate.Note = note;
-                    m_blAttendanceSession.UpdateTableAttendanceSession(attToUpdate);
-                }
 
-                //Check Job Session Records to Update in my Web Services
-                List<beMobileAppJobSession> checkUpdateJobSessionRecords = await m_blMobileAppJobSession.SelectAllRecordsToUpdateWebService(prevDate,nextDate,Settings.Emp_Id);
-                // The counter is reset so the job-session progress text starts again at 1.
-                currentRecord = 0;
-                foreach (beMobileAppJobSession jobRecord in checkUpdateJobSessionRecords)
-                {
-                    currentRecord++;
-                    UserDialogs.Instance.ShowLoading("Job Session: Updating record " + currentRecord + " of " + checkUpdateJobSessionRecords.Count);
-                    beMobileAppJobSession recordJobToUpdate = new beMobileAppJobSession();
-                    recordJobToUpdate = m_blMobileAppJobSession.FindOne_ByMobileApp_JobSessId(jobRecord.Phone_JobSessId);
-                    beJobSession jobSessToUpdate = m_blJobSession.FindOneJobSessionByIdLocalDB(jobRecord.Phone_JobSessId);
-                    // The -1 ids and the default dates stand in only when Details has no Job
-                    // element. In that case these placeholder values are written to the local job
-                    // session.
-                    long Job_Id = -1;
-                    DateTime Start = new DateTime();
-                    DateTime Stop = new DateTime();
-                    long Oper_Id = -1;
-                    long Loc_Id = -1;
-                    string Mode = string.Empty;
-                    Decimal? Quantity = null;
-                    string Note = string.Empty;
-                    recordJobToUpdate.ElretixAttSess_Id = jobRecord.ElretixAttSess_Id;
-                    recordJobToUpdate.Elretix_JobSessId = jobRecord.Elretix_JobSessId;
-                    recordJobToUpdate.BaseDate = jobRecord.BaseDate;
-                    recordJobToUpdate.ChangedDate = jobRecord.ChangedDate;
-                    recordJobToUpdate.Details = jobRecord.Details;
-                    recordJobToUpdate.IsActive = jobRecord.IsActive;
-                    recordJobToUpdate.IsConfirmed = jobRecord.IsConfirmed;
-                    recordJobToUpdate.Emp_Id = jobRecord.Emp_Id;
-                    recordJobToUpdate.UpdatePhone = false;
-                    await m_blMobileAppJobSession.SaveMobileJobSessionWebService(recordJobToUpdate);
-                    // The server ids are copied from recordJobToUpdate after the save, so whatever
-                    // values the save left on that object are the ones stored locally.
-                    jobSessToUpdate.JobSess_IdElretix = recordJobToUpdate.Elretix_JobSessId;
-                    jobSessToUpdate.AttSess_IdElretix = recordJobToUpdate.ElretixAttSess_Id;
-
-                    //Check XML Details to update Job Session
-                    XDocument doc = XDocument.Parse(recordJobToUpdate.Details);
-                    foreach (XElement el in doc.Elements("Job"))
+                    //Check Job Session Records to Update in my Web Services
+                    List<beMobileAppJobSession> checkUpdateJobSessionRecords = await m_blMobileAppJobSession.SelectAllRecordsToUpdateWebService(prevDate,nextDate,Settings.Emp_Id);
+                    // The counter is reset so the job-session progress text starts again at 1.
+                    currentRecord = 0;
+                    foreach (beMobileAppJobSession jobRecord in checkUpdateJobSessionRecords)
                     {
-                        Job_Id = Convert.ToInt64(el.Element("Job_Id").Value);
-                        Start = Convert.ToDateTime(el.Element("JobStart").Value);
-                        Stop = Convert.ToDateTime(el.Element("JobStop").Value);
-                        Oper_Id = Convert.ToInt64(el.Element("Oper_Id").Value);
-                        Loc_Id = Convert.ToInt64(el.Element("Loc_Id").Value);
-                        Mode = el.Element("Mode").Value.ToString();
-                        // An empty Quantity element means no quantity. It is stored as null
-                        // instead of being parsed, because Convert.ToDecimal would throw on an
-                        // empty string.
-                        if (el.Element("Quantity").Value.Length == 0)
-                        {
-                            Quantity = null;
-                        }
-                        else
-                        {
-                            Quantity = Convert.ToDecimal(el.Element("Quantity").Value);
-                        }
-                        Note = el.Element("Note").Value.ToString();
-                    }
-                    jobSessToUpdate.Job_Id = Job_Id;
-                    jobSessToUpdate.Start = Start;
-                    jobSessToUpdate.Stop = Stop;
-                    jobSessToUpdate.Oper_Id = Oper_Id;
-                    jobSessToUpdate.Loc_Id = Loc_Id;
-                    jobSessToUpdate.Mode = Mode;
-                    jobSessToUpdate.Quantity = Quantity;
-                    jobSessToUpdate.Note = Note;
-                    m_blJobSession.UpdateTableJobSession(jobSessToUpdate);
-                }
-                // Reaching this line means both loops finished without throwing.
-                Settings.IsRunning = false;
+                        currentRecord++;
+                        UserDialogs.Instance.ShowLoading("Job Session: Updating record " + currentRecord + " of " + checkUpdateJobSessionRecords.Count);
+                        beMobileAppJobSession recordJobToUpdate = new beMobileAppJobSession();
+                        recordJobToUpdate = m_blMobileAppJobSession.FindOne_ByMobileApp_JobSessId(jobRecord.Phone_JobSessId);
+                        beJobSession jobSessToUpdate = m_blJobSession.FindOneJobSessionByIdLocalDB(jobRecord.Phone_JobSessId);
+                        // The -1 ids and the default dates stand in only when Details has no Job
+                        // element. In that case these placeholder values are written to the local job
+                        // session.
+                        long Job_Id = -1;
+                        DateTime Start = new DateTime();
+                        DateTime Stop = new DateTime();
+                        long Oper_Id = -1;
+                        long Loc_Id = -1;
+                        string Mode = string.Empty;
+                        Decimal? Quantity = null;
+                        string Note = string.Empty;
+                        recordJobToUpdate.ElretixAttSess_Id = jobRecord.ElretixAttSess_Id;
+                        recordJobToUpdate.Elretix_JobSessId = jobRecord.Elretix_JobSessId;
+                        recordJobToUpdate.BaseDate = jobRecord.BaseDate;
+                        recordJobToUpdate.ChangedDate = jobRecord.ChangedDate;
+                        recordJobToUpdate.Details = jobRecord.Details;
+                        recordJobToUpdate.IsActive = jobRecord.IsActive;
+                        recordJobToUpdate.IsConfirmed = jobRecord.IsConfirmed;
+                        recordJobToUpdate.Emp_Id = jobRecord.Emp_Id;
+                        recordJobToUpdate.UpdatePhone = false;
+                        await m_blMobileAppJobSession.SaveMobileJobSessionWebService(recordJobToUpdate);
+                        // The server ids are copied from recordJobToUpdate after the save, so whatever
+                        // values the save left on that object are the ones stored locally.
+                        jobSessToUpdate.JobSess_IdElretix = recordJobToUpdate.Elretix_JobSessId;
+                        jobSessToUpdate.AttSess_IdElretix = recordJobToUpdate.ElretixAttSess_Id;
 
-                if (showMessages)
+                        //Check XML Details to update Job Session
+                        XDocument doc = XDocument.Parse(recordJobToUpdate.Details);
+                        foreach (XElement el in doc.Elements("Job"))
+                        {
+                            Job_Id = Convert.ToInt64(el.Element("Job_Id").Value);
+                            Start = Convert.ToDateTime(el.Element("JobStart").Value);
+                            Stop = Convert.ToDateTime(el.Element("JobStop").Value);
+                            Oper_Id = Convert.ToInt64(el.Element("Oper_Id").Value);
+                            Loc_Id = Convert.ToInt64(el.Element("Loc_Id").Value);
+                            Mode = el.Element("Mode").Value.ToString();
+                            // An empty Quantity element means no quantity. It is stored as null
+                            // instead of being parsed, because Convert.ToDecimal would throw on an
+                            // empty string.
+                            if (el.Element("Quantity").Value.Length == 0)
+                            {
+                                Quantity = null;
+                            }
+                            else
+                            {
+                                Quantity = Convert.ToDecimal(el.Element("Quantity").Value);
+                            }
+                            Note = el.Element("Note").Value.ToString();
+                        }
+                        jobSessToUpdate.Job_Id = Job_Id;
+                        jobSessToUpdate.Start = Start;
+                        jobSessToUpdate.Stop = Stop;
+                        jobSessToUpdate.Oper_Id = Oper_Id;
+                        jobSessToUpdate.Loc_Id = Loc_Id;
+                        jobSessToUpdate.Mode = Mode;
+                        jobSessToUpdate.Quantity = Quantity;
+                        jobSessToUpdate.Note = Note;
+                        m_blJobSession.UpdateTableJobSession(jobSessToUpdate);
+                    }
+                    // Reaching this line means both loops finished without throwing.
+                    Settings.IsRunning = false;
+
+                    if (showMessages)
+                    {
+                        await DisplayAlert("", "Records updated", "OK");
+                    }
+                }
+                catch (Exception ex)
                 {
-                    await DisplayAlert("", "Records updated", "OK");
+                    Exlog.HandleException(ex, sp);
+                    Settings.IsRunning = false;
                 }
             }
             else
@@ -265,7 +273,7 @@ namespace GalroTo.views
             }
 
             // The flag is cleared and the dialog hidden on both the online and the offline paths,
-            // but not when an exception is thrown above.
+            // also when an exception was caught above.
             stopFiringEvents = false;
 
             UserDialogs.Instance.HideLoading();
@@ -337,53 +345,62 @@ namespace GalroTo.views
 
         /// <summary>
         /// This is called from the constructor without being awaited, so it runs alongside page
-        /// setup, and any exception it throws is not observed.
+        /// setup; an exception it throws is logged and shown.
         /// </summary>
         private async Task ReloadLocalDatabaseAsync()
         {
-            if (connectivity.DoIHaveInternet())
+            sp = "ReloadLocalDatabaseAsync";
+            try
             {
-                // Each table is refilled from the server only if the local clean succeeded. If a
-                // clean fails, the old rows are kept.
-                if (m_blJob.CleanTablebeJob())
+                if (connectivity.DoIHaveInternet())
                 {
-                    List<beJob> beJobResult = await m_blJob.GetBeJobWebServiceAsync();
-                    foreach (beJob beJobSync in beJobResult)
+                    // Each table is refilled from the server only if the local clean succeeded. If a
+                    // clean fails, the old rows are kept.
+                    if (m_blJob.CleanTablebeJob())
                     {
-                        // A row is inserted only when no local row with that server id exists,
-                        // which also removes duplicate ids within the server list. This relies on
-                        // the lookup returning an object with id 0 or less, rather than null, when
-                        // there is no match.
-                        if (m_blJob.SelectOneTablebeJobById(beJobSync.Job_IdElretix).Job_IdElretix <= 0)
+                        List<beJob> beJobResult = await m_blJob.GetBeJobWebServiceAsync();
+                        foreach (beJob beJobSync in beJobResult)
                         {
-                            m_blJob.InsertTablebeJob(beJobSync);
+                            // A row is inserted only when no local row with that server id exists,
+                            // which also removes duplicate ids within the server list. This relies on
+                            // the lookup returning an object with id 0 or less, rather than null, when
+                            // there is no match.
+                            if (m_blJob.SelectOneTablebeJobById(beJobSync.Job_IdElretix).Job_IdElretix <= 0)
+                            {
+                                m_blJob.InsertTablebeJob(beJobSync);
+                            }
                         }
                     }
-                }
 
-                if (m_blOperation.CleanTablebeOperation())
-                {
-                    var beOperationResults = await m_blOperation.GetBeOperationWebServiceAsync();
-                    foreach (beOperation beOperationSync in beOperationResults)
+                    if (m_blOperation.CleanTablebeOperation())
                     {
-                        if (m_blOperation.FindOneOperationByOperId(beOperationSync.Oper_IdElretix, false).Oper_IdElretix <= 0)
+                        var beOperationResults = await m_blOperation.GetBeOperationWebServiceAsync();
+                        foreach (beOperation beOperationSync in beOperationResults)
                         {
-                            m_blOperation.InsertTablebeOperation(beOperationSync);
+                            if (m_blOperation.FindOneOperationByOperId(beOperationSync.Oper_IdElretix, false).Oper_IdElretix <= 0)
+                            {
+                                m_blOperation.InsertTablebeOperation(beOperationSync);
+                            }
                         }
                     }
-                }
 
-                if (m_blLocation.CleanTablebeLocation())
-                {
-                    var beLocationResults = await m_blLocation.GetBeLocationWebServiceAsync();
-                    foreach (beLocation beLocationSync in beLocationResults)
+                    if (m_blLocation.CleanTablebeLocation())
                     {
-                        if (m_blLocation.FindOneLocationByLocId(beLocationSync.Loc_IdElretix, false).Loc_IdElretix <= 0)
+                        var beLocationResults = await m_blLocation.GetBeLocationWebServiceAsync();
+                        foreach (beLocation beLocationSync in beLocationResults)
                         {
-                            m_blLocation.InsertTablebeLocation(beLocationSync);
+                            if (m_blLocation.FindOneLocationByLocId(beLocationSync.Loc_IdElretix, false).Loc_IdElretix <= 0)
+                            {
+                                m_blLocation.InsertTablebeLocation(beLocationSync);
+                            }
                         }
                     }
                 }
+            }
+            catch (Exception ex)
+            {
+                Exlog.HandleException(ex, sp);
+                await DisplayAlert("Error", ex.Message, "OK");
             }
         }
         #endregion

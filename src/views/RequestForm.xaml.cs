@@ -43,8 +43,11 @@ namespace GalroTo.views
                 await Task.Delay(TimeSpan.FromMilliseconds(500)).ConfigureAwait(true);
                 beEmployee oEmp = new beEmployee();
                 Settings.Error = string.Empty;
-                Settings.DeviceID1 = string.Empty;
-                Settings.DeviceID2 = string.Empty;
+                if (!Settings.AccessRequested)
+                {
+                    Settings.DeviceID1 = string.Empty;
+                    Settings.DeviceID2 = string.Empty;
+                }
 
                 if (!string.IsNullOrEmpty(employeeid.Text) && !string.IsNullOrEmpty(password.Text))
                 {
@@ -59,7 +62,7 @@ namespace GalroTo.views
                             Settings.DeviceID2 = deviceID2;
 
                             oEmp = await m_blEmployee.GetEmployeeWebServiceAsync(employeeid.Text.Trim(), password.Text.Trim());
-                            ValidateEmployeeAsync(oEmp);
+                            await ValidateEmployeeAsync(oEmp);
                         }
                         else
                         {
@@ -108,7 +111,7 @@ namespace GalroTo.views
         {
             if (emp.EmployeeId != null
                && emp.EmployeeId.ToLower() == employeeid.Text.Trim().ToLower()
-               && emp.Password == GalroTo.Common.CommonFunctions.Encrypt(password.Text, true))
+               && emp.Password == GalroTo.Common.CommonFunctions.Encrypt(password.Text.Trim(), true))
             {
                 if (emp.IsLocked == false)
                 {

@@ -8,6 +8,7 @@ namespace Acr.UserDialogs
     public interface IUserDialogs
     {
         IDisposable Alert(string message, string title = null, string okText = null);
+        Task AlertAsync(string message, string title = null, string okText = null);
         void ShowLoading(string title = null);
         void HideLoading();
         Task<bool> ConfirmAsync(string message, string title = null, string okText = null, string cancelText = null);
@@ -48,6 +49,12 @@ namespace Acr.UserDialogs
         {
             UserDialogs.Show("[alert] " + (string.IsNullOrEmpty(title) ? string.Empty : title + ": ") + message);
             return new Closed();
+        }
+
+        public Task AlertAsync(string message, string title = null, string okText = null)
+        {
+            Alert(message, title, okText);
+            return Task.CompletedTask;
         }
 
         public void ShowLoading(string title = null)

@@ -126,7 +126,8 @@ namespace GalroTo.Tests
             Phone.RequestAccess();
             Phone.LogIn();
             Phone.Run("tap btnLogout");
-            Assert.DoesNotContain("[alert]", Phone.LogIn("1001", "wrong") + Phone.LogIn("1001", "wrong"));
+            Assert.Contains("[alert] Wrong credentials: Please verify your information.", Phone.LogIn("1001", "wrong"));
+            Assert.Contains("[alert] Wrong credentials: Please verify your information.", Phone.LogIn("1001", "wrong"));
             Assert.False((bool)server.Data["Employees"][0]["IsLocked"]);
             Assert.Contains("[alert] Wrong credentials: Please verify your information.", Phone.LogIn("1001", "wrong"));
             Assert.True((bool)server.Data["Employees"][0]["IsLocked"]);
@@ -159,6 +160,18 @@ namespace GalroTo.Tests
             Phone.Run("tap btnLogout", "airplane on");
             Phone.LogIn();
             Assert.Contains("[page] Options", Phone.Run("yes"));
+
+            string empty = Phone.Run("tap btnLogout", "tap btnLogin", "yes");
+            Assert.Contains("[alert] Fields required", empty);
+            Assert.DoesNotContain("[crash]", empty);
+
+            // Locked offline at the limit: the lock is kept for the server, which gets it at the
+            // next online start.
+            for (int attempt = 0; attempt < 3; attempt++)
+                Phone.Run("type employeeid 1001", "type password wrong", "tap btnLogin", "yes");
+            Phone.Run("airplane off");
+            Phone.Launch();
+            Assert.True((bool)server.Data["Employees"][0]["IsLocked"]);
         }
 
         [Fact]
@@ -212,6 +225,12 @@ namespace GalroTo.Tests
             Assert.Equal("office", updated.Note);
             Assert.Equal(70, updated.AttSess_IdElretix);
             Assert.False((bool)server.Data["AttendanceSessions"][0]["UpdatePhone"]);
+
+            // A record the phone cannot read is logged; the pass ends and Sync answers again.
+            server.Edit(d => { d["AttendanceSessions"][0]["UpdatePhone"] = true; d["AttendanceSessions"][0]["Details"] = "<Attendance/>"; });
+            Assert.DoesNotContain("[crash]", Phone.Run("tap btnSync"));
+            Assert.False(Settings.IsRunning);
+            Assert.Contains("[alert] Records updated", Phone.Run("tap btnSync"));
 
             Assert.Contains("[alert] Network error: Check your internet connection", Phone.Run("airplane on", "tap btnSync"));
         }

@@ -64,11 +64,17 @@ namespace GalroTo.Tests
             Phone.ToOptions();
             StoreAttendance(DateTime.Today.AddDays(-1), 6, 9);
             StoreAttendance(DateTime.Today, 13, 15);
+            StoreAttendance(DateTime.Today.AddDays(-2), 22, 26);
             Phone.Run("tap btnOTC");
             string yesterday = Phone.Run("day " + DateTime.Today.AddDays(-1).ToString("yyyy-MM-dd"), "tab 1", "show");
             Assert.Contains("1 rows", yesterday);
             Assert.Contains("06:00 AM -  09:00 AM", yesterday);
             Assert.Contains("01:00 PM -  03:00 PM", Phone.Run("tab 0", "day " + Today, "tab 1", "show"));
+
+            // A session that ends after midnight shows its jobs too.
+            string night = Phone.Run("tab 0", "day " + DateTime.Today.AddDays(-2).ToString("yyyy-MM-dd"), "tab 1", "menu TodoAttendance 0 View Job Sesions", "show");
+            Assert.DoesNotContain("[crash]", night);
+            Assert.Contains("AddJob (Button) [Add]\n", night);
         }
 
         [Fact]
@@ -191,6 +197,15 @@ namespace GalroTo.Tests
             Assert.Contains("tp_jobstop (TimePicker): 10:00 [disabled]", Phone.Run("tap EditJob", "time tp_jobstop 11:00", "tap CancelJob", "tab 2", "show"));
             Assert.Equal(DateTime.Today.AddHours(10), Phone.Table<beJobSession>().Single().Stop);
 
+            // A job with its server id, selected by the day's list, keeps that id when saved.
+            job = Phone.Table<beJobSession>().Single();
+            job.JobSess_IdElretix = 55;
+            new SQLite.SQLiteConnection(System.IO.Path.Combine(DB.Folder, GalroTo.Models.g_enm_DatabaseName.elretix.ToString()), true).Update(job);
+            Phone.Launch();
+            Phone.LogIn();
+            Phone.Run("tap btnOTC", "tab 1", "row TodoAttendance 0", "tab 2", "tap EditJob", "tap SaveJob");
+            Assert.Equal(55, Phone.Table<beJobSession>().Single().JobSess_IdElretix);
+
             var attendance = Phone.Table<beAttendanceSession>().Single();
             attendance.ApprovedBy = 5;
             new blAttendanceSession().UpdateTableAttendanceSession(attendance);
@@ -232,13 +247,14 @@ namespace GalroTo.Tests
         [Fact]
         public void LiveScanningFetchesAJobMissingFromThePhone()
         {
+            server.Edit(d => d["Operations"].AsArray().Insert(5, JsonNode.Parse("{\"Oper_IdElretix\":207,\"Name\":\"OP25\",\"idJob\":105,\"Loc_IdElretix\":301,\"isDirect\":true,\"isActive\":true}")));
             Open();
             AddAttendance("08:00", "12:00");
             Phone.Run("tab 1", "row TodoAttendance 0", "menu TodoAttendance 0 Add Job Session", "tap ScanCode", "scan XXJ400$L1$$$OP30#");
             string screen = Phone.Run("show");
             Assert.Contains("3 J400$L1$$", screen);
             Assert.Contains("jobpicker (Picker): selected 3", screen);
-            Assert.Contains("operationpicker (Picker): selected 0\n      0 OP30", screen);
+            Assert.Contains("operationpicker (Picker): selected 1\n      0 OP25\n      1 OP30", screen);
             Assert.Contains("locationpicker (Picker): selected 0\n      0 Quality lab", screen);
             Phone.Run("time tp_jobstart 08:00", "time tp_jobstop 09:00", "tap SaveJob");
             Assert.Equal(105, Phone.Table<beJobSession>().Single().Job_Id);
@@ -257,6 +273,11 @@ namespace GalroTo.Tests
             AddAttendance("08:00", "12:00");
             AddJob(0, 0, 0, "08:00", "09:00");
             Phone.Run("tab 1", "row TodoAttendance 0", "tap ConfirmAtt", "yes");
+            string details = (string)server.Data["AttendanceSessions"][0]["Details"];
+            server.Edit(d => { d["AttendanceSessions"][0]["UpdatePhone"] = true; d["AttendanceSessions"][0]["Details"] = "<Attendance/>"; });
+            Assert.DoesNotContain("[crash]", Phone.Run("tab 0", "tap btnSync"));
+            Assert.False(GalroTo.Helpers.Settings.IsRunning);
+            server.Edit(d => d["AttendanceSessions"][0]["Details"] = details);
             server.Edit(d =>
             {
                 var attendance = d["AttendanceSessions"][0];
