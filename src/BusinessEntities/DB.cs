@@ -51,13 +51,14 @@ namespace GalroTo.BusinessEntities
         //--------------------------------------------------------------------------------------------------------------
         public bool CreateDatabase()
         {
+            SQLiteConnection connection = null;
             try
             {
                 // sp records the current step so a logged exception names the table that failed.
                 sp = "CreateDatabase";
                 // Opening a SQLiteConnection creates the file if absent, so the File.Exists check
                 // below is already true by then.
-                var connection = new SQLiteConnection(System.IO.Path.Combine(Folder, g_enm_DatabaseName.elretix.ToString()));
+                connection = new SQLiteConnection(System.IO.Path.Combine(Folder, g_enm_DatabaseName.elretix.ToString()));
 
                 if (File.Exists(System.IO.Path.Combine(Folder, g_enm_DatabaseName.elretix.ToString())))
                 {
@@ -146,6 +147,7 @@ namespace GalroTo.BusinessEntities
             catch (Exception ex)
             {
                 // The return value from the exception log decides what the caller sees on failure.
+                connection?.Close();
                 return ExLog.HandleException(ex, sp);
             }
         }//CreateDatabase()
@@ -220,6 +222,7 @@ namespace GalroTo.BusinessEntities
             {
                 oldVersionString = upgradeApp.RunUpgrade(connection, oldVersionString);
             }
+            connection.Close();
         }
         //--------------------------------------------------------------------------------------------------------------
 

@@ -6,10 +6,10 @@ namespace GalroTo.BusinessEntities
     public class beJobRestriction
     {
         /// <summary>
-        /// The job id is the auto-increment key here, so only one lock row can exist per job,
+        /// The job id is the key here, kept as inserted, so only one lock row can exist per job,
         /// whatever the employee.
         /// </summary>
-        [AutoIncrement, PrimaryKey]
+        [PrimaryKey]
         public int job_Id { get; set; }
 
         public string employee_Id { get; set; }

@@ -1565,9 +1565,9 @@ namespace GalroTo.BusinessEntities
                 // each format item adds a space to the output.
                 string formatedValue = string.Format("{0: MM/dd/yyyy} {1: hh:mm tt} - {2: hh:mm tt}", BaseDate, Start, Stop);
 
-                // When there is no job name, only "]" is appended, with no opening bracket.
+                // When there is no job name, nothing is appended.
                 formatedValue = string.IsNullOrEmpty(JobName)
-                    ? formatedValue + "]"
+                    ? formatedValue
                     : formatedValue + string.Format("\n[{0}]", JobName);
 
                 formatedValue = string.IsNullOrEmpty(OperationName)

@@ -42,10 +42,6 @@ namespace GalroTo.BusinessEntities
 
         #region Public Properties
 
-        /// <summary>
-        /// PayAcc_Id is the AutoIncrement key here, though PADB_Id reads like a row id.
-        /// </summary>
-        [PrimaryKey, AutoIncrement]
         public int PayAcc_Id
         {
             get { return this.payAcc_IdField; }
@@ -175,6 +171,10 @@ namespace GalroTo.BusinessEntities
             set { this.isOSHARequiredField = value; }
         }
 
+        /// <summary>
+        /// The row id, the AutoIncrement key; PayAcc_Id is the payroll account it belongs to.
+        /// </summary>
+        [PrimaryKey, AutoIncrement]
         public long PADB_Id
         {
             get { return this.pADB_IdField; }

@@ -74,8 +74,8 @@ namespace GalroTo.Common
         }
 
         /// <summary>
-        /// The anchor day is three days back on Monday. On other days it is the nearest weekday
-        /// found by GetPreviousWeekday: Tuesday when today is Sunday, Wednesday on Tuesday,
+        /// The anchor day is three days back on Monday. On other days it is the latest weekday on
+        /// or before today found by GetPreviousWeekday: Tuesday when today is Sunday, Wednesday on Tuesday,
         /// Thursday on Wednesday, and Friday otherwise. Both bounds are inclusive.
         /// </summary>
         public bool IsValidDate(DateTime date, bool isEndDate)
@@ -109,14 +109,13 @@ namespace GalroTo.Common
         }
 
         /// <summary>
-        /// Moves date by the difference between the weekday indexes, so the result can lie after
-        /// date. For example, today Sunday and day Tuesday gives a diff of 2, which is two days
-        /// later. The time part is dropped.
+        /// Moves date back to the latest given weekday on or before it. For example, today Sunday
+        /// and day Tuesday gives a diff of 2 - 7 = -5, the Tuesday before. The time part is dropped.
         /// </summary>
         private DateTime GetPreviousWeekday(DateTime date, DayOfWeek day)
         {
             int diff = day - date.DayOfWeek;
-            if ( DayOfWeek.Sunday > day )
+            if ( date.DayOfWeek < day )
             {
                 diff = diff - 7;    
             }

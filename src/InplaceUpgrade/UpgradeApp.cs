@@ -49,7 +49,7 @@ namespace GalroTo.InplaceUpgrade
                 // falls through to default.
                 case "5.9.3.10":
                     version_05_09_06(connection);
-                    return "5.9.6.10";
+                    return "5.9.06.10";
                 default:
                     // Any unlisted version lands here, including one that is already current. It
                     // stamps the assembly version and resets Port on every such call.

@@ -519,9 +519,9 @@ namespace GalroTo.SystemFramework
                 return value;
             }
 
-            // The minutes and seconds are added as positive values even when the degrees are
-            // negative. For example, "-12° 30'" gives -11.5.
-            degrees = degrees + minutes / 60 + seconds / 3600;
+            // The minutes and seconds take the sign of the degrees. For example, "-12° 30'" gives
+            // -12.5.
+            degrees = degrees < 0 ? degrees - minutes / 60 - seconds / 3600 : degrees + minutes / 60 + seconds / 3600;
 
             return degrees;
         }
@@ -599,12 +599,6 @@ namespace GalroTo.SystemFramework
             // year. This recursion goes back only one year, because that date is never in week 0.
             if (weekOfYear == 0)
                 weekOfYear = GetWeekNumber(new DateTime(date.Year - 1, 12, 31));
-
-
-            // This is applied after the fallback, so a short first week shifts every later week up
-            // by one as well.
-            if (firstWeekDays <= 3)
-                weekOfYear += 1;
 
             return weekOfYear;
         }
@@ -1034,16 +1028,16 @@ namespace GalroTo.SystemFramework
                 xmlConfig.XmlResolver = null;
                 xmlConfig.Load(m_ConfigFile);
 
-                foreach (XmlElement xmlCP in xmlConfig.DocumentElement)
+                foreach (XmlNode xmlCP in xmlConfig.DocumentElement)
                 {
                     if (xmlCP.Name == "connectionStrings")
                     {
 
                         foreach (XmlNode xmlSubCP in xmlCP.ChildNodes)
                         {
-                            // Comment children have no attributes, so Attributes would be null
-                            // here and the loop would throw.
-                            if (xmlSubCP.Attributes[0].Value == "Elretix")
+                            // Comment children and entries such as clear have no name and
+                            // connection string attributes, and are skipped.
+                            if (xmlSubCP.Attributes != null && xmlSubCP.Attributes.Count > 1 && xmlSubCP.Attributes[0].Value == "Elretix")
                             {
                                 return xmlSubCP.Attributes[1].Value;
                             }
@@ -1059,14 +1053,14 @@ namespace GalroTo.SystemFramework
                 xmlConfig.XmlResolver = null;
                 xmlConfig.Load(m_ConfigFile);
 
-                foreach (XmlElement xmlCP in xmlConfig.DocumentElement)
+                foreach (XmlNode xmlCP in xmlConfig.DocumentElement)
                 {
                     if (xmlCP.Name == "connectionStrings")
                     {
 
                         foreach (XmlNode xmlSubCP in xmlCP.ChildNodes)
                         {
-                            if (xmlSubCP.Attributes[0].Value == "Elretix")
+                            if (xmlSubCP.Attributes != null && xmlSubCP.Attributes.Count > 1 && xmlSubCP.Attributes[0].Value == "Elretix")
                             {
                                 xmlSubCP.Attributes[1].Value = @"Data Source=" + value + ";Initial Catalog=elretix;User Id=db_user;Password=<password>;";
                                 xmlConfig.Save(m_ConfigFile);
@@ -1442,9 +1436,9 @@ namespace GalroTo.SystemFramework
                     else
                     {
                         rtnDate = RoundDateTime(dt, m_RoundingMinutes_ClockIn, roundingDirection);
-                        // Under ToTheNearest, if the result is exactly one step above dt, the
+                        // Under ToTheNext, if the result is exactly one step above dt, the
                         // clock-in keeps the original time.
-                        if ((roundingDirection == g_enmRoundingDirection.ToTheNearest) && (dt == rtnDate.AddMinutes(-m_RoundingMinutes_ClockIn)))
+                        if ((roundingDirection == g_enmRoundingDirection.ToTheNext) && (dt == rtnDate.AddMinutes(-m_RoundingMinutes_ClockIn)))
                             rtnDate = dt;
                     }
                     break;
@@ -1775,8 +1769,8 @@ namespace GalroTo.SystemFramework
             // This is the whole number of hours in tsMaximumTime. For the default of 999999 days
             // it is 23999976.
             long lHrs = maxHrs_HH = tsMaximumTime.Ticks / 10000000 / 60 / 60;
-            // This is total minutes, not the minute part. For a 23:59 maximum it is 1439, so
-            // forceMs is compared against total minutes.
+            // This is total minutes, not the minute part. For a 23:59 maximum it is 1439, so the
+            // entry's hours and minutes are compared against it as total minutes.
             maxMins_HH = tsMaximumTime.Ticks / 10000000 / 60;
 
             try
@@ -1832,7 +1826,7 @@ namespace GalroTo.SystemFramework
 
             #region Convert val to Hour:minute... without 59 on it
             //if the max value is greater than 23:59 (ticks/seconds/min/hrs)
-            if (forceHs >= maxHrs_HH || forceMs >= maxMins_HH)
+            if (forceHs * 60 + forceMs > maxMins_HH || forceMs >= maxMins_HH)
             {
                 long maxTicks = tsMaximumTime.Ticks / 10000000;           //gets ticks
 
@@ -1856,7 +1850,7 @@ namespace GalroTo.SystemFramework
                 }
                 else if (hideMaxMins_HH.ToString().Length == 1)
                 {
-                    parts[1] = parts[1] + "0";
+                    parts[1] = "0" + hideMaxMins_HH.ToString();
                 }
                 else
                 {

@@ -286,7 +286,7 @@ namespace GalroTo.SystemFramework
             }
             set
             {
-                this._Value = value.ToString();
+                this._ValueCode = value.ToString();
             }
         }
         public int ValueCode2_AsInt
@@ -305,7 +305,7 @@ namespace GalroTo.SystemFramework
             }
             set
             {
-                this._Value = value.ToString();
+                this._ValueCode2 = value.ToString();
             }
         }
         public int ValueCode3_AsInt
@@ -324,7 +324,7 @@ namespace GalroTo.SystemFramework
             }
             set
             {
-                this._Value = value.ToString();
+                this._ValueCode3 = value.ToString();
             }
         }
         public int ValueCode4_AsInt
@@ -343,7 +343,7 @@ namespace GalroTo.SystemFramework
             }
             set
             {
-                this._Value = value.ToString();
+                this._ValueCode4 = value.ToString();
             }
         }
         public int ValueCode5_AsInt
@@ -362,7 +362,7 @@ namespace GalroTo.SystemFramework
             }
             set
             {
-                this._Value = value.ToString();
+                this._ValueCode5 = value.ToString();
             }
         }
 
@@ -436,7 +436,7 @@ namespace GalroTo.SystemFramework
             }
             set
             {
-                this._Value = value.ToString();
+                this._ValueCode = value.ToString();
             }
         }
         public Int64 ValueCode2_AsInt64
@@ -455,7 +455,7 @@ namespace GalroTo.SystemFramework
             }
             set
             {
-                this._Value = value.ToString();
+                this._ValueCode2 = value.ToString();
             }
         }
         public Int64 ValueCode3_AsInt64
@@ -474,7 +474,7 @@ namespace GalroTo.SystemFramework
             }
             set
             {
-                this._Value = value.ToString();
+                this._ValueCode3 = value.ToString();
             }
         }
         public Int64 ValueCode4_AsInt64
@@ -493,7 +493,7 @@ namespace GalroTo.SystemFramework
             }
             set
             {
-                this._Value = value.ToString();
+                this._ValueCode4 = value.ToString();
             }
         }
         public Int64 ValueCode5_AsInt64
@@ -512,7 +512,7 @@ namespace GalroTo.SystemFramework
             }
             set
             {
-                this._Value = value.ToString();
+                this._ValueCode5 = value.ToString();
             }
         }
 
@@ -560,7 +560,7 @@ namespace GalroTo.SystemFramework
             }
             set
             {
-                this._Value = value.ToString();
+                this._ValueCode = value.ToString();
             }
         }
         public decimal ValueCode2_AsDecimal
@@ -579,7 +579,7 @@ namespace GalroTo.SystemFramework
             }
             set
             {
-                this._Value = value.ToString();
+                this._ValueCode2 = value.ToString();
             }
         }
         public decimal ValueCode3_AsDecimal
@@ -598,7 +598,7 @@ namespace GalroTo.SystemFramework
             }
             set
             {
-                this._Value = value.ToString();
+                this._ValueCode3 = value.ToString();
             }
         }
         public decimal ValueCode4_AsDecimal
@@ -617,7 +617,7 @@ namespace GalroTo.SystemFramework
             }
             set
             {
-                this._Value = value.ToString();
+                this._ValueCode4 = value.ToString();
             }
         }
         public decimal ValueCode5_AsDecimal
@@ -636,7 +636,7 @@ namespace GalroTo.SystemFramework
             }
             set
             {
-                this._Value = value.ToString();
+                this._ValueCode5 = value.ToString();
             }
         }
 

@@ -78,9 +78,9 @@ namespace GalroTo.BusinessEntities.Common
                 strResult = "-" + strResult;
             }
             strResult = FormatHour(strResult);
-            // Blanking only applies to an exact zero; "-0:00" cannot occur because zero ticks are
-            // treated as positive.
-            if (ReturnBlankStringIfZeroHours & strResult == "0:00")
+            // Blanking applies to a zero result, also "-0:00" from a negative duration shorter than
+            // one minute.
+            if (ReturnBlankStringIfZeroHours & (strResult == "0:00" || strResult == "-0:00"))
             {
                 strResult = "";
             }
@@ -298,7 +298,7 @@ namespace GalroTo.BusinessEntities.Common
 
             if (blnUseMaximumTime)
             {
-                TimeSpan tsGivenTime = new TimeSpan(Convert.ToInt32(strArray[0]), Convert.ToInt32(strArray[1]), 0);
+                TimeSpan tsGivenTime = new TimeSpan(Convert.ToInt32(strArray[0]), strArray[0].StartsWith("-") ? -Convert.ToInt32(strArray[1]) : Convert.ToInt32(strArray[1]), 0);
                 // A non-negative limit is a ceiling and a negative limit a floor.
                 if (tsMaximumTime.Ticks >= 0)
                 {
@@ -320,8 +320,8 @@ namespace GalroTo.BusinessEntities.Common
                 {
                     if ((tsMaximumTime > tsGivenTime))
                     {
-                        strArray[0] = tsMaximumTime.TotalHours.ToString();
-                        strArray[1] = tsMaximumTime.Minutes.ToString();
+                        strArray[0] = Decimal.Truncate(Convert.ToDecimal(tsMaximumTime.TotalHours)).ToString();
+                        strArray[1] = Math.Abs(tsMaximumTime.Minutes).ToString();
                         if (strArray[1].Length == 0)
                         {
                             strArray[1] = "00";
