@@ -101,21 +101,21 @@ namespace GalroTo.BusinessLogic
             {
                 attSess.Changed = true;
 
-                // Checks the database, not the cache, and counts only active rows with a positive
-                // id; any other session is inserted as a new row instead.
-                if (FindOneAttendanceSessionByIdLocalDB(attSess.AttSess_Id).AttSess_Id > 0)
+                // Checks the database, not the cache, active or not; a session not in the table is
+                // inserted as a new row instead.
+                if (connection.Find<beAttendanceSession>(attSess.AttSess_Id) != null)
                 {
                     UpdateTableAttendanceSession(attSess);
                 }
                 else
                 {
                     // Removing first keeps the same object from appearing twice in the cache after
-                    // the re-insert.
-                    m_AllAttendanceSession.Remove(attSess);
+                    // the re-insert; a cache not loaded yet is read from the table later.
+                    m_AllAttendanceSession?.Remove(attSess);
 
                     InsertTableAttendanceSession(attSess);
 
-                    m_AllAttendanceSession.Add(attSess);
+                    m_AllAttendanceSession?.Add(attSess);
                 }
             }
             catch (Exception ex)
@@ -323,11 +323,9 @@ namespace GalroTo.BusinessLogic
         {
             try
             {
-                // Replaces the whole cache with the matching rows only; an unknown id throws on
-                // index 0 and yields an empty session.
-                m_AllAttendanceSession = connection.Table<beAttendanceSession>().Where(x => x.AttSess_Id == id).ToList();
-
-                return m_AllAttendanceSession[0];
+                // Leaves the cache as it is; an unknown id throws on index 0 and yields an empty
+                // session.
+                return connection.Table<beAttendanceSession>().Where(x => x.AttSess_Id == id).ToList()[0];
             }
             catch (Exception ex)
             {
@@ -410,17 +408,18 @@ namespace GalroTo.BusinessLogic
                 {
                     if (attSess.Changed)
                     {
-                        // Changed is cleared before saving, but SaveAttendance and
-                        // UpdateAttendance set it back to true before writing.
+                        // Changed is cleared before saving, but UpdateAttendance sets it back to
+                        // true before writing.
                         attSess.Changed = false;
 
                         var taskList = new List<beJobSession>();
 
                         // A negative Elretix id marks a session not yet known by that id, so its
-                        // task sessions are looked up by local id.
+                        // task sessions are looked up by local id. The row is already stored, so
+                        // it is updated, not inserted again.
                         if (attSess.AttSess_IdElretix < 0)
                         {
-                            SaveAttendance(attSess);
+                            UpdateAttendance(attSess);
 
                             taskList = m_blJobSession.SelectNotExportedById(attSess.AttSess_Id);
                         }

@@ -300,6 +300,7 @@ namespace GalroTo.BusinessLogic
 
         public List<beBioHandPunchLog> SelectTableBioHandPunchLogSent()
         {
+            List<beBioHandPunchLog> sent;
             try
             {
                 if (m_AllBioHandPunchLog == null)
@@ -307,8 +308,9 @@ namespace GalroTo.BusinessLogic
                     m_AllBioHandPunchLog = new List<beBioHandPunchLog>();
                 }
 
-                // Only logs that have a positive server id, meaning they reached the server.
-                m_AllBioHandPunchLog = connection.Table<beBioHandPunchLog>().Where(x => x.Log_IdElretix > 0).ToList();
+                // Only logs that have a positive server id, meaning they reached the server. The
+                // shared cache keeps all logs.
+                sent = connection.Table<beBioHandPunchLog>().Where(x => x.Log_IdElretix > 0).ToList();
             }
             catch (Exception ex)
             {
@@ -316,7 +318,7 @@ namespace GalroTo.BusinessLogic
                 return new List<beBioHandPunchLog>();
             }
 
-            return m_AllBioHandPunchLog;
+            return sent;
         }
 
         public void SelectTableAddBioHandPunchLog()
@@ -471,7 +473,7 @@ namespace GalroTo.BusinessLogic
                                     ChangedDate = DateTime.Now,
                                     BioHandPunch_Id = beH.BioHandPunch_Id,
                                     LogDetails = "User '" + Settings.HandPunchId + "' identity has been verified.",
-                                    AtteSess_Id = beH.AtteSess_IdElretix
+                                    AtteSess_IdElretix = beH.AtteSess_IdElretix
                                 };
 
                                 // Saves through the online path, so with a connection the new log

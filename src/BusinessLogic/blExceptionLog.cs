@@ -52,8 +52,7 @@ namespace GalroTo.BusinessLogic
         }
 
         /// <summary>
-        /// A failing insert calls HandleException, which inserts again; if the insert keeps failing
-        /// this recursion does not end.
+        /// A failing insert is written to the debug output, not to the table that just failed.
         /// </summary>
         public bool InsertTableExceptionLog(beExceptionLog exceptionLog)
         {
@@ -65,7 +64,7 @@ namespace GalroTo.BusinessLogic
             }
             catch (Exception ex)
             {
-                HandleException(ex, sp);
+                System.Diagnostics.Debug.WriteLine(sp + ": " + ex.Message);
                 return false;
             }
 

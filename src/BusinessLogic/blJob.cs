@@ -168,9 +168,9 @@ namespace GalroTo.BusinessLogic
         }
 
         /// <summary>
-        /// Only the first row is used; the idJob, description, isDirect, isActive and galroTo
-        /// arguments are not passed to the procedure. With no rows or an error, a new beJob is
-        /// returned rather than null.
+        /// Only the first row is used; the procedure gets the job type and idJob, while the
+        /// description, isDirect, isActive and galroTo arguments are not passed. With no rows or an
+        /// error, a new beJob is returned rather than null.
         /// </summary>
         public beJob GetJob(string idJob, string description, bool isDirect, bool isActive, bool galroTo)
         {
@@ -189,6 +189,7 @@ namespace GalroTo.BusinessLogic
                     {
                         dataCommand.CommandType = System.Data.CommandType.StoredProcedure;
                         dataCommand.Parameters.Add(new System.Data.SqlClient.SqlParameter("@jobType", (global::GalroTo.Models.g_enm_Jobtype.W.ToString())));
+                        dataCommand.Parameters.Add(new System.Data.SqlClient.SqlParameter("@job_Id", idJob));
 
                         using (System.Data.SqlClient.SqlDataReader reader = dataCommand.ExecuteReader())
                         {
@@ -432,8 +433,7 @@ namespace GalroTo.BusinessLogic
         }
 
         /// <summary>
-        /// The workOnClosedJobs argument is not used; the URL takes Settings.WorkOnClosedJobs.
-        /// jobName goes into the path unescaped, so a scanned name containing '/' or '?' changes
+        /// The URL takes the workOnClosedJobs argument. jobName goes into the path unescaped, so a scanned name containing '/' or '?' changes
         /// the request.
         /// </summary>
         public async Task<beJob> FindOneJobByName_FromWebService(string jobName, bool workOnClosedJobs, bool scanned)
@@ -447,7 +447,7 @@ namespace GalroTo.BusinessLogic
                     httpClient.DefaultRequestHeaders.Accept.Clear();
                     httpClient.DefaultRequestHeaders.Accept.Add(new MediaTypeWithQualityHeaderValue("application/json"));
 
-                    string Json = await httpClient.GetStringAsync(url+ "GetOneJobByName/" + jobName + "/" + global::GalroTo.Models.g_enm_Jobtype.W.ToString() + "/" + global::GalroTo.Helpers.Settings.WorkOnClosedJobs + "/" + scanned);
+                    string Json = await httpClient.GetStringAsync(url+ "GetOneJobByName/" + jobName + "/" + global::GalroTo.Models.g_enm_Jobtype.W.ToString() + "/" + workOnClosedJobs + "/" + scanned);
 
                     if (Json == null)
                     {

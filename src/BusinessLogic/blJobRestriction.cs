@@ -33,8 +33,8 @@ namespace GalroTo.BusinessLogic
         {
             System.Collections.Generic.List<beJobRestriction> list = new System.Collections.Generic.List<beJobRestriction>();
 
-            // Reads Emp_Id while the insert and update statements write Employee_Id.
-            string m_query = "SELECT Job_Id, Emp_Id, IsLocked FROM JobRestriction ";
+            // Reads Employee_Id, the column the insert and update statements write.
+            string m_query = "SELECT Job_Id, Employee_Id, IsLocked FROM JobRestriction ";
 
             using (con = db.GetConnection())
             {

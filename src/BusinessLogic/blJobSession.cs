@@ -58,8 +58,8 @@ namespace GalroTo.BusinessLogic
         public void SaveJobSession(beJobSession beJobSession)
         {
             sp = "procJobSession_I";
-            // This lookup runs before the incoming object is added below, so it finds only an
-            // earlier cached entry with the same id, or null.
+            // Finds an earlier cached entry with the same id, or null; the incoming object is
+            // added once, below.
             beJobSession be = m_AllJobSession.Find(beJ => beJ.JobSess_Id == beJobSession.JobSess_Id);
 
             //SQLL ITE  OFFLINE
@@ -69,7 +69,6 @@ namespace GalroTo.BusinessLogic
             {
                 // Export picks rows up by this flag, so it must be set before the row is written.
                 beJobSession.Changed = true;
-                m_AllJobSession.Add(beJobSession);
                 // A positive local id means the row already exists in the local table and is
                 // updated there. Otherwise it is inserted as a new row.
                 if (beJobSession.JobSess_Id > 0)
@@ -126,8 +125,8 @@ namespace GalroTo.BusinessLogic
         }
 
         /// <summary>
-        /// The remote query runs only while the cache is null. Once the cache is set, the whole
-        /// cache is returned as is, without filtering by attId.
+        /// The remote query runs only while the cache is null. Once the cache is set, the cached
+        /// sessions of attId are returned.
         /// </summary>
         public List<beJobSession> GetJobSessionByAttSess(long attId)
         {
@@ -173,15 +172,15 @@ namespace GalroTo.BusinessLogic
                     db.CloseConnection(con);
                 }
             }
-            return m_AllJobSession;
+            return m_AllJobSession.FindAll(Job => Job.AttSess_Id == attId);
         }
 
         public List<beJobSession> FindOneByAttSess(long attId, bool getIfNotFound)
         {
-            if (m_AllJobSession == null) { SelectAll(false); }
+            if (m_AllJobSession == null) { SelectAll(true); }
             // Only active sessions of the given attendance session are kept.
             List<beJobSession> lst = m_AllJobSession.FindAll(Job => Job.AttSess_Id == attId && Job.IsActive == true);
-            if (lst == null)
+            if (lst.Count == 0)
             {
                 if (getIfNotFound == true)
                 {
@@ -640,8 +639,8 @@ namespace GalroTo.BusinessLogic
         {
             if (m_AllJobSession == null)
             {
-                // Passes false, so the cache is not reloaded at this point.
-                m_AllJobSession = SelectAll(false);
+                // Passes true, so the cache is loaded from the local table at this point.
+                m_AllJobSession = SelectAll(true);
             }
 
             beJobSession jobSess = m_AllJobSession.Find(beL => (beL.JobSess_Id == JobSess_Id) & (beL.IsActive == true));
@@ -685,17 +684,15 @@ namespace GalroTo.BusinessLogic
         public List<beJobSession> SelectNotExportedByElretixId(long attSessIdElretix)
         {
 
-            // Filters on JobSess_IdElretix, so the argument is compared with the remote job session
-            // id.
-            var productList = connection.Table<beJobSession>().Where(x => x.JobSess_IdElretix == attSessIdElretix).ToList();
+            // Filters on AttSess_IdElretix, the remote attendance session id.
+            var productList = connection.Table<beJobSession>().Where(x => x.AttSess_IdElretix == attSessIdElretix).ToList();
             return productList;
         }
         public List<beJobSession> SelectNotExportedById(long attSessId)
         {
 
-            // Filters on JobSess_IdElretix as well, so this returns the same rows as
-            // SelectNotExportedByElretixId for the same value.
-            var productList = connection.Table<beJobSession>().Where(x => x.JobSess_IdElretix == attSessId).ToList();
+            // Filters on AttSess_Id, the local attendance session id.
+            var productList = connection.Table<beJobSession>().Where(x => x.AttSess_Id == attSessId).ToList();
             return productList;
         }
 
@@ -736,8 +733,8 @@ namespace GalroTo.BusinessLogic
                 {
                     if (attSess.Changed == true)
                     {
-                        // The flag is cleared on the in-memory row before the save. SaveJobSession
-                        // and UpdateJobSession set it to true again before they write the row.
+                        // SaveJobSession and UpdateJobSession set the flag to true before they write
+                        // the row, so it is cleared and written again after them.
                         attSess.Changed = false;
                         // A remote id of zero or less means the row has no remote counterpart yet.
                         if (attSess.JobSess_IdElretix <= 0)
@@ -748,6 +745,8 @@ namespace GalroTo.BusinessLogic
                         {
                             UpdateJobSession(attSess);
                         }
+                        attSess.Changed = false;
+                        UpdateTableJobSession(attSess);
                     }
                 }
             }

@@ -263,11 +263,15 @@ namespace GalroTo.BusinessLogic
                         //then from the server database
                         beLoc = GetLocationById(Loc_Id, true, true);
 
-                        InsertTablebeLocation(beLoc);//insert into local 
+                        // A location the server does not give back is not stored.
+                        if (beLoc.Loc_IdElretix > 0)
+                        {
+                            InsertTablebeLocation(beLoc);//insert into local
 
-                        // m_AllLocation is non-null here because SelectTableLocation above always
-                        // assigns it.
-                        m_AllLocation.Add(beLoc);
+                            // m_AllLocation is non-null here because SelectTableLocation above
+                            // always assigns it.
+                            m_AllLocation.Add(beLoc);
+                        }
                     }
                     catch (Exception ex)
                     {
@@ -389,8 +393,8 @@ namespace GalroTo.BusinessLogic
             if (m_AllLocation == null)
             {
                 // A null cache is filled through SelectAll, which may read the server or the local
-                // table. If neither branch runs, m_AllLocation stays null here.
-                m_AllLocation = SelectAll(false);
+                // table. If neither branch runs, the local table is read.
+                m_AllLocation = SelectAll(false) ?? SelectTableLocation();
             }
 
 

@@ -94,8 +94,8 @@ namespace GalroTo.BusinessLogic
         #endregion
 
         /// <summary>
-        /// Fetches the sessions the office marked for the phone. The dates and employee id are not
-        /// sent, and any failure gives an empty list.
+        /// Fetches the employee's sessions of the date range that the office marked for the phone;
+        /// the dates travel as ticks. Any failure gives an empty list.
         /// </summary>
         public async Task<List<beMobileAppAttendanceSession>> SelectAllRecordsToUpdateWebService(DateTime prevDate, DateTime nextDate, int emp_Id, bool v)
         {
@@ -106,7 +106,7 @@ namespace GalroTo.BusinessLogic
                 var client = new HttpClient() { MaxResponseContentBufferSize = 256000 };
                 client.DefaultRequestHeaders.Accept.Clear();
                 client.DefaultRequestHeaders.Accept.Add(new MediaTypeWithQualityHeaderValue("application/json"));
-                var Resultjson = await client.GetStringAsync(url + "GetMobileAppAttendanceSession/");
+                var Resultjson = await client.GetStringAsync(url + "GetMobileAppAttendanceSession/" + prevDate.Ticks + "/" + nextDate.Ticks + "/" + emp_Id);
 
                 Result = Newtonsoft.Json.JsonConvert.DeserializeObject<List<beMobileAppAttendanceSession>>(Resultjson);
             }

@@ -165,16 +165,16 @@ namespace GalroTo.BusinessLogic
 
                     //HTTP POST
                     var response = await client.PostAsync(string.Format(url) + "SaveMobileAppJobSession", stringContent);
+                    response.EnsureSuccessStatusCode();
 
                     mobilesess = Newtonsoft.Json.JsonConvert.DeserializeObject<beMobileAppJobSessionTicks>(await response.Content.ReadAsStringAsync());
                     mobileAppJobSession.MobileApp_JobSess_Id = mobilesess.MobileApp_JobSess_Id;
                     mobileAppJobSession.ElretixAttSess_Id = mobilesess.ElretixAttSess_Id;
                     mobileAppJobSession.ElretixMobileApp_JobSess_Id = mobilesess.ElretixMobileApp_JobSess_Id;
-                    // Converting back with .Date drops the time of day, so a ChangedDate of 14:35
-                    // returns as midnight of the same day.
+                    // BaseDate comes back at midnight; ChangedDate keeps its time of day.
                     mobileAppJobSession.BaseDate = new DateTime(mobilesess.BaseDate).Date;
                     mobileAppJobSession.Details = mobilesess.Details;
-                    mobileAppJobSession.ChangedDate = new DateTime(mobilesess.ChangedDate).Date;
+                    mobileAppJobSession.ChangedDate = new DateTime(mobilesess.ChangedDate);
                     mobileAppJobSession.ChangedBy = mobilesess.ChangedBy;
                     mobileAppJobSession.Emp_Id = mobilesess.Emp_Id;
                     mobileAppJobSession.IsActive = mobilesess.IsActive;
@@ -344,8 +344,8 @@ namespace GalroTo.BusinessLogic
         }
 
         /// <summary>
-        /// Fetches all sessions from the web service. The dates and employee id are not sent, and
-        /// any failure gives an empty list.
+        /// Fetches the employee's sessions of the date range from the web service; the dates travel
+        /// as ticks. Any failure gives an empty list.
         /// </summary>
         public async Task<List<beMobileAppJobSession>> SelectAllRecordsToUpdateWebService(DateTime prevDate, DateTime nextDate, int emp_Id)
         {
@@ -356,7 +356,7 @@ namespace GalroTo.BusinessLogic
                 var client = new HttpClient() { MaxResponseContentBufferSize = 256000 };
                 client.DefaultRequestHeaders.Accept.Clear();
                 client.DefaultRequestHeaders.Accept.Add(new MediaTypeWithQualityHeaderValue("application/json"));
-                var Resultjson = await client.GetStringAsync(string.Format(url) + "GetMobileAppJobSession/" );
+                var Resultjson = await client.GetStringAsync(string.Format(url) + "GetMobileAppJobSession/" + prevDate.Ticks + "/" + nextDate.Ticks + "/" + emp_Id);
 
                 if (Resultjson == null)
                 {

@@ -66,8 +66,8 @@ namespace GalroTo.BusinessLogic
             // SQLite, so a false refresh still replaces the cache with the local table.
             if ((m_AllOperation == null || refresh) && connectivity.DoIHaveInternet())
             {
-                // The cache is reset before the query runs, so a failed query leaves a partial or
-                // empty list rather than the old one.
+                // The cache is reset before the query runs; a failed query reloads it from the
+                // local table.
                 m_AllOperation = new List<beOperation>();
                 var sp = "procEmployeeAssignmentOperation_GetAllByEmp_Id";
                 try
@@ -97,6 +97,7 @@ namespace GalroTo.BusinessLogic
                 catch (Exception ex)
                 {
                     ExLog.HandleException(ex, sp);
+                    SelectTableOperation();
                 }
             }
             else
@@ -219,10 +220,10 @@ namespace GalroTo.BusinessLogic
                                     InsertTablebeOperation(beo);
                                     // FindOneOperationByOperId has just reloaded m_AllOperation
                                     // from SQLite, so this adds to that reloaded list. The method
-                                    // returns the whole cache, not only the operations for this
-                                    // job.
+                                    // returns only the operations for this job.
                                     m_AllOperation.Add(beo);
                                 }
+                                listOperations.Add(beo);
                             }
                             db.CloseConnection(cnn);
                         }
@@ -233,7 +234,7 @@ namespace GalroTo.BusinessLogic
             {
                 ExLog.HandleException(ex, sp);
             }
-            return m_AllOperation;
+            return listOperations;
         }
 
         public async Task<List<beOperation>> GetOperationByJobId_FromWebService(long job_Id, bool includeInactive , bool scanned)
@@ -313,9 +314,8 @@ namespace GalroTo.BusinessLogic
             {
                 return beJ.idJob == Job_Id;
             });
-            // List.FindAll never returns null, so the fallback below does not run. An unmatched
-            // job gives an empty list.
-            if (found == null)
+            // An unmatched job is fetched from the server when getIfNotFound is set.
+            if (found.Count == 0)
             {
                 if (getIfNotFound)
                 {
@@ -349,10 +349,13 @@ namespace GalroTo.BusinessLogic
                     try
                     {
                         found = GetOperationByOperId(oper_Id, true);
-                        // The fetched operation is inserted into SQLite and the cache even when
-                        // the server had no matching row, in which case it is the default object.
-                        InsertTablebeOperation(found);
-                        m_AllOperation.Add(found);
+                        // The fetched operation is inserted into SQLite and the cache only when
+                        // the server had a matching row.
+                        if (found.Oper_IdElretix > 0)
+                        {
+                            InsertTablebeOperation(found);
+                            m_AllOperation.Add(found);
+                        }
                     }
                     catch (Exception ex)
                     {

@@ -108,20 +108,20 @@ namespace GalroTo.BusinessLogic
             try
             {
                 sp = "SaveTablebeUserSetting()";
-
+                bool saved;
 
                 // A negative id marks a row not yet stored; zero and positive ids go to Update,
-                // which matches on primary key.
+                // which matches on primary key. The result is the insert's or update's own.
                 if (beUserSetting.UserSetting_Id < 0)
                 {
-                    InsertTablebeUserSetting(beUserSetting);
+                    saved = InsertTablebeUserSetting(beUserSetting);
                 }
                 else
                 {
-                    UpdateTablebeUserSetting(beUserSetting);
+                    saved = UpdateTablebeUserSetting(beUserSetting);
                 }
 
-                return true;
+                return saved;
             }
             catch (Exception ex)
             {

@@ -127,11 +127,11 @@ namespace CompanyServer
                 return Json(store.Write(d => SaveSession(d, "JobSessions", "ElretixMobileApp_JobSess_Id", "Phone_JobSessId", sent)));
             });
 
-            app.MapGet("/Services/MobileAppAttendanceSession.svc/GetMobileAppAttendanceSession/", () =>
-                Json(store.Read(d => SessionsToUpdate(d, "AttendanceSessions"))));
+            app.MapGet("/Services/MobileAppAttendanceSession.svc/GetMobileAppAttendanceSession/{prevDate}/{nextDate}/{empId}", (long prevDate, long nextDate, int empId) =>
+                Json(store.Read(d => SessionsToUpdate(d, "AttendanceSessions", prevDate, nextDate, empId))));
 
-            app.MapGet("/Services/MobileAppJobSession.svc/GetMobileAppJobSession/", () =>
-                Json(store.Read(d => SessionsToUpdate(d, "JobSessions"))));
+            app.MapGet("/Services/MobileAppJobSession.svc/GetMobileAppJobSession/{prevDate}/{nextDate}/{empId}", (long prevDate, long nextDate, int empId) =>
+                Json(store.Read(d => SessionsToUpdate(d, "JobSessions", prevDate, nextDate, empId))));
 
             return app;
         }
@@ -183,12 +183,13 @@ namespace CompanyServer
         }
 
         /// <summary>
-        /// The records the office marked for the phone, with their dates as dates (they are kept in
-        /// ticks, as the phone sends them).
+        /// The employee's records of the date range that the office marked for the phone, with their
+        /// dates as dates (they are kept in ticks, as the phone sends them).
         /// </summary>
-        static JsonNode SessionsToUpdate(JsonNode data, string table)
+        static JsonNode SessionsToUpdate(JsonNode data, string table, long prevDate, long nextDate, int empId)
         {
-            var marked = Items(data, table).Where(s => Flag(s, "UpdatePhone")).Select(Copy).ToArray();
+            var marked = Items(data, table).Where(s => Flag(s, "UpdatePhone") && (int)s["Emp_Id"] == empId
+                && (long)s["BaseDate"] >= prevDate && (long)s["BaseDate"] <= nextDate).Select(Copy).ToArray();
             foreach (var session in marked)
             {
                 session["BaseDate"] = new DateTime((long)session["BaseDate"]).ToString("s");

@@ -111,5 +111,57 @@ namespace GalroTo.Tests
             // The session being edited does not overlap itself.
             Assert.True(common.VerifiedAttSessOverlapping(list, new beAttendanceSession { AttSess_Id = 1, AttSess_IdElretix = 11, ClockIn = day.AddHours(9), ClockOut = day.AddHours(13) }));
         }
+
+        [Fact]
+        public void JobSessionCacheLoadsOnFirstUseHoldsEachSessionOnceAndFiltersByAttendance()
+        {
+            new DB().CreateDatabase();
+            var day = DateTime.Today;
+            var first = new beJobSession { AttSess_Id = 9001, AttSess_IdElretix = 901, Emp_Id = 1, IsActive = true, Start = day.AddHours(8), Stop = day.AddHours(9) };
+            var other = new beJobSession { AttSess_Id = 9002, AttSess_IdElretix = 902, Emp_Id = 1, IsActive = true, Start = day.AddHours(10), Stop = day.AddHours(11) };
+            var bl = new blJobSession();
+            bl.SelectAll(true);
+            bl.SaveJobSession(first);
+            bl.SaveJobSession(other);
+            bl.SaveJobSession(first);
+            Assert.Single(bl.SelectAll(false), j => j.JobSess_Id == first.JobSess_Id);
+
+            // A new instance loads the table when first asked.
+            Assert.Equal(first.JobSess_Id, new blJobSession().SelectOneTablebeJobSessionById(first.JobSess_Id).JobSess_Id);
+            Assert.Single(new blJobSession().FindOneByAttSess(9001, false));
+            // An attendance session with no jobs gets none of the others'.
+            Assert.Empty(new blJobSession().FindOneByAttSess(9003, true));
+            Assert.Equal(new[] { first.JobSess_Id }, bl.SelectNotExportedById(9001).Select(j => j.JobSess_Id));
+            Assert.Equal(new[] { other.JobSess_Id }, bl.SelectNotExportedByElretixId(902).Select(j => j.JobSess_Id));
+        }
+
+        [Fact]
+        public void UpdatingAnInactiveAttendanceSessionKeepsItsOneRow()
+        {
+            new DB().CreateDatabase();
+            var connection = new SQLiteConnection(DatabasePath, true);
+            var session = new beAttendanceSession { Emp_Id = 1, IsActive = false, ClockIn = DateTime.Today.AddHours(8), ClockOut = DateTime.Today.AddHours(9), BaseDate = DateTime.Today };
+            var bl = new blAttendanceSession();
+            bl.InsertTableAttendanceSession(session);
+            int rows = connection.Table<beAttendanceSession>().Count();
+            bl.SelectAll(true);
+            bl.UpdateAttendance(session);
+            Assert.Equal(rows, connection.Table<beAttendanceSession>().Count());
+        }
+
+        [Fact]
+        public void ExceptionLogWithoutItsTableGivesUpInsteadOfLoggingForever()
+        {
+            new DB().CreateDatabase();
+            new SQLiteConnection(DatabasePath, true).Execute("DROP TABLE beExceptionLog");
+            try
+            {
+                Assert.False(new blExceptionLog().HandleException(new Exception("disk full"), "test"));
+            }
+            finally
+            {
+                new DB().CreateDatabase();
+            }
+        }
     }
 }

@@ -212,19 +212,23 @@ namespace GalroTo.Tests
         public void SyncAppliesTheOfficeChangesAndIsRefusedOffline()
         {
             Phone.ToOptions();
-            var local = new beAttendanceSession { Emp_Id = 1, ClockIn = new DateTime(2026, 12, 10, 8, 0, 0), ClockOut = new DateTime(2026, 12, 10, 12, 0, 0), BaseDate = new DateTime(2026, 12, 10) };
+            var day = DateTime.Today.AddDays(-3);
+            var local = new beAttendanceSession { Emp_Id = 1, ClockIn = day.AddHours(8), ClockOut = day.AddHours(12), BaseDate = day };
             new blAttendanceSession().InsertTableAttendanceSession(local);
-            server.Edit(d => d["AttendanceSessions"].AsArray().Add(System.Text.Json.Nodes.JsonNode.Parse(
-                "{\"ElretixMobileApp_AttSess_Id\":7,\"Phone_AttSessId\":" + local.AttSess_Id + ",\"ElretixAttSess_Id\":70,\"Emp_Id\":1,\"BaseDate\":" + new DateTime(2026, 12, 10).Ticks
-                + ",\"ChangedDate\":" + DateTime.Now.Ticks + ",\"IsActive\":true,\"IsConfirmed\":true,\"UpdatePhone\":true,\"ChangedBy\":1,"
-                + "\"Details\":\"<Attendance><ClockIn>2026-12-10T07:30:00</ClockIn><ClockOut>2026-12-10T12:00:00</ClockOut><Note>office</Note></Attendance>\"}")));
+            // The office's record of this session, and one of another employee that the phone must not take.
+            foreach (int employee in new[] { 1, 2 })
+                server.Edit(d => d["AttendanceSessions"].AsArray().Add(System.Text.Json.Nodes.JsonNode.Parse(
+                    "{\"ElretixMobileApp_AttSess_Id\":" + (6 + employee) + ",\"Phone_AttSessId\":" + local.AttSess_Id + ",\"ElretixAttSess_Id\":" + (69 + employee) + ",\"Emp_Id\":" + employee + ",\"BaseDate\":" + day.Ticks
+                    + ",\"ChangedDate\":" + DateTime.Now.Ticks + ",\"IsActive\":true,\"IsConfirmed\":true,\"UpdatePhone\":true,\"ChangedBy\":1,"
+                    + "\"Details\":\"<Attendance><ClockIn>" + day.AddHours(7.5 - employee).ToString("s") + "</ClockIn><ClockOut>" + day.AddHours(12).ToString("s") + "</ClockOut><Note>office" + employee + "</Note></Attendance>\"}")));
 
             Assert.Contains("[alert] Records updated", Phone.Run("tap btnSync"));
             var updated = new blAttendanceSession().FindOneAttendanceSessionByIdLocalDB(local.AttSess_Id);
-            Assert.Equal(new DateTime(2026, 12, 10, 7, 30, 0), updated.ClockIn);
-            Assert.Equal("office", updated.Note);
+            Assert.Equal(day.AddHours(6.5), updated.ClockIn);
+            Assert.Equal("office1", updated.Note);
             Assert.Equal(70, updated.AttSess_IdElretix);
             Assert.False((bool)server.Data["AttendanceSessions"][0]["UpdatePhone"]);
+            Assert.True((bool)server.Data["AttendanceSessions"][1]["UpdatePhone"]);
 
             // A record the phone cannot read is logged; the pass ends and Sync answers again.
             server.Edit(d => { d["AttendanceSessions"][0]["UpdatePhone"] = true; d["AttendanceSessions"][0]["Details"] = "<Attendance/>"; });

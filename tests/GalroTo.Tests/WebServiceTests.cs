@@ -77,19 +77,21 @@ namespace GalroTo.Tests
         [Fact]
         public async Task ConfirmedSessionsAreSavedChangedByTheOfficeAndSavedBack()
         {
+            var day = DateTime.Today.AddDays(-3);
             var attendance = new blMobileAppAttendanceSession();
             var att = await attendance.SaveMobileAttSessionWebService(new beMobileAppAttendanceSession
-            { Emp_Id = 1, Phone_AttSessId = 5, IsConfirmed = true, BaseDate = new DateTime(2026, 12, 10), Details = "<Attendance />" });
+            { Emp_Id = 1, Phone_AttSessId = 5, IsConfirmed = true, BaseDate = day, Details = "<Attendance />" });
             Assert.True(att.ElretixMobileApp_AttSess_Id > 0);
             var again = await attendance.SaveMobileAttSessionWebService(new beMobileAppAttendanceSession
-            { Emp_Id = 1, Phone_AttSessId = 5, IsConfirmed = true, BaseDate = new DateTime(2026, 12, 10), Details = "<Attendance />" });
+            { Emp_Id = 1, Phone_AttSessId = 5, IsConfirmed = true, BaseDate = day, Details = "<Attendance />" });
             Assert.Equal(att.ElretixMobileApp_AttSess_Id, again.ElretixMobileApp_AttSess_Id);
 
             var jobs = new blMobileAppJobSession();
             var job = await jobs.SaveMobileJobSessionWebService(new beMobileAppJobSession
-            { Emp_Id = 1, Phone_AttSessId = 5, Phone_JobSessId = 9, IsConfirmed = true, BaseDate = new DateTime(2026, 12, 10), Details = "<Job />" });
+            { Emp_Id = 1, Phone_AttSessId = 5, Phone_JobSessId = 9, IsConfirmed = true, BaseDate = day, ChangedDate = day.AddHours(14.5), Details = "<Job />" });
             Assert.True(job.ElretixMobileApp_JobSess_Id > 0);
-            Assert.Empty(await attendance.SelectAllRecordsToUpdateWebService(DateTime.Today, DateTime.Today, 1, true));
+            Assert.Equal(day.AddHours(14.5), job.ChangedDate);
+            Assert.Empty(await attendance.SelectAllRecordsToUpdateWebService(day, day, 1, true));
 
             server.Edit(d =>
             {
@@ -97,19 +99,19 @@ namespace GalroTo.Tests
                 d["AttendanceSessions"][0]["Details"] = "<Attendance><Note>office</Note></Attendance>";
                 d["JobSessions"][0]["UpdatePhone"] = true;
             });
-            var changed = await attendance.SelectAllRecordsToUpdateWebService(DateTime.Today, DateTime.Today, 1, true);
+            var changed = await attendance.SelectAllRecordsToUpdateWebService(day, day, 1, true);
             Assert.Equal(5, changed.Single().Phone_AttSessId);
-            Assert.Equal(new DateTime(2026, 12, 10), changed.Single().BaseDate);
+            Assert.Equal(day, changed.Single().BaseDate);
             Assert.Contains("office", changed.Single().Details);
-            var changedJob = (await jobs.SelectAllRecordsToUpdateWebService(DateTime.Today, DateTime.Today, 1)).Single();
+            var changedJob = (await jobs.SelectAllRecordsToUpdateWebService(day, day, 1)).Single();
             Assert.Equal(9, changedJob.Phone_JobSessId);
 
             changed[0].UpdatePhone = false;
             await attendance.SaveMobileAttSessionWebService(changed[0]);
             changedJob.UpdatePhone = false;
             await jobs.SaveMobileJobSessionWebService(changedJob);
-            Assert.Empty(await attendance.SelectAllRecordsToUpdateWebService(DateTime.Today, DateTime.Today, 1, true));
-            Assert.Empty(await jobs.SelectAllRecordsToUpdateWebService(DateTime.Today, DateTime.Today, 1));
+            Assert.Empty(await attendance.SelectAllRecordsToUpdateWebService(day, day, 1, true));
+            Assert.Empty(await jobs.SelectAllRecordsToUpdateWebService(day, day, 1));
             Assert.Single(server.Data["AttendanceSessions"].AsArray());
         }
 
