@@ -59,6 +59,7 @@ namespace GalroTo.BusinessLogic
 
                     //HTTP POST
                     var response = await client.PostAsync(url + "SaveMobileAppAttendanceSession", stringContent);
+                    response.EnsureSuccessStatusCode();
 
                     mobilesess = Newtonsoft.Json.JsonConvert.DeserializeObject<beMobileAppAttendanceSessionTicks>(await response.Content.ReadAsStringAsync());
                     mobileAppAttSession.MobileApp_AttSess_Id = mobilesess.MobileApp_AttSess_Id;
@@ -66,7 +67,7 @@ namespace GalroTo.BusinessLogic
                     mobileAppAttSession.ElretixMobileApp_AttSess_Id = mobilesess.ElretixMobileApp_AttSess_Id;
                     mobileAppAttSession.BaseDate = new DateTime(mobilesess.BaseDate).Date;
                     mobileAppAttSession.Details = mobilesess.Details;
-                    mobileAppAttSession.ChangedDate = new DateTime(mobilesess.ChangedDate).Date;
+                    mobileAppAttSession.ChangedDate = new DateTime(mobilesess.ChangedDate);
                     mobileAppAttSession.ChangedBy = mobilesess.ChangedBy;
                     mobileAppAttSession.Emp_Id = mobilesess.Emp_Id;
                     mobileAppAttSession.IsActive = mobilesess.IsActive;
