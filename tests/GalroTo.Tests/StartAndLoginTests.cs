@@ -10,7 +10,7 @@ using Xunit;
 namespace GalroTo.Tests
 {
     /// <summary>
-    /// Jobs 1 to 16: the start, Register, RequestForm, Login, Options and About, run on the phone
+    /// The start, Register, RequestForm, Login, Options and About, run on the phone
     /// stand-in against the server stand-in.
     /// </summary>
     [Collection("server")]

@@ -9,7 +9,7 @@ using Xunit;
 namespace GalroTo.Tests
 {
     /// <summary>
-    /// Jobs 17 to 27: the time sheet (OTCTabbed) on the phone stand-in against the server stand-in.
+    /// The time sheet (OTCTabbed) on the phone stand-in against the server stand-in.
     /// </summary>
     [Collection("server")]
     public class TimeSheetTests
