@@ -22,7 +22,7 @@ namespace GalroTo
 		{
             #region GET USERSETTINGS
             UserSetting = m_blUserSetting.SelectOneTablebeUserSetting(g_enm_UserSettings.CompanyURL.ToString());
-            global::GalroTo.Helpers.Settings.IsRegisterIn = (UserSetting.Text.Length == 0) ? false : true;
+            Helpers.Settings.IsRegisterIn = (UserSetting.Text.Length == 0) ? false : true;
             db.VerifyVersion();
             #endregion
 

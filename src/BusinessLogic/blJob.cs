@@ -31,7 +31,7 @@ namespace GalroTo.BusinessLogic
         /// Opened once per instance on the local elretix database file under DB.Folder; every table
         /// method of this class shares this connection.
         /// </summary>
-        private SQLiteConnection connection = new SQLiteConnection(System.IO.Path.Combine(DB.Folder, global::GalroTo.Models.g_enm_DatabaseName.elretix.ToString()), true);
+        private SQLiteConnection connection = new SQLiteConnection(System.IO.Path.Combine(DB.Folder, g_enm_DatabaseName.elretix.ToString()), true);
         /// <summary>
         /// Base address of the job web service; operation names and path segments are appended to
         /// it, so it must end with a slash.
@@ -86,7 +86,7 @@ namespace GalroTo.BusinessLogic
                         using (System.Data.SqlClient.SqlCommand dataCommand = new System.Data.SqlClient.SqlCommand(sp, con))
                         {
                             dataCommand.CommandType = System.Data.CommandType.StoredProcedure;
-                            dataCommand.Parameters.Add(new System.Data.SqlClient.SqlParameter("@jobType", (global::GalroTo.Models.g_enm_Jobtype.W.ToString())));
+                            dataCommand.Parameters.Add(new System.Data.SqlClient.SqlParameter("@jobType", g_enm_Jobtype.W.ToString()));
                             dataCommand.Parameters.Add(new System.Data.SqlClient.SqlParameter("@empId", Settings.Emp_Id));
 
                             using (System.Data.SqlClient.SqlDataReader reader = dataCommand.ExecuteReader())
@@ -122,10 +122,10 @@ namespace GalroTo.BusinessLogic
         /// Never returns null on a failed request: errors and a null body both give an empty list.
         /// A JSON body of "null" still deserializes to null.
         /// </summary>
-        public async Task<List<global::GalroTo.BusinessEntities.beJob>> GetBeJobWebServiceAsync()
+        public async Task<List<beJob>> GetBeJobWebServiceAsync()
         {
             sp = "GetBeJobWebServiceAsync";
-            List<beJob> JobList = new System.Collections.Generic.List<global::GalroTo.BusinessEntities.beJob>();
+            List<beJob> JobList = new List<beJob>();
 
             try
             {
@@ -137,7 +137,7 @@ namespace GalroTo.BusinessLogic
 
                 // Path is GetJobs/{job type}/{employee id}/{WorkOnClosedJobs}; the values are put
                 // in the URL without escaping.
-                string Json = await httpClient.GetStringAsync(url + "GetJobs/" + global::GalroTo.Models.g_enm_Jobtype.W.ToString() + "/" + global::GalroTo.Helpers.Settings.Emp_Id + "/" + global::GalroTo.Helpers.Settings.WorkOnClosedJobs);
+                string Json = await httpClient.GetStringAsync(url + "GetJobs/" + g_enm_Jobtype.W.ToString() + "/" + Settings.Emp_Id + "/" + Settings.WorkOnClosedJobs);
 
                 if (Json == null)
                 {
@@ -145,7 +145,7 @@ namespace GalroTo.BusinessLogic
                     return JobList;
                 }
 
-                JobList = Newtonsoft.Json.JsonConvert.DeserializeObject<List<global::GalroTo.BusinessEntities.beJob>>(Json);
+                JobList = JsonConvert.DeserializeObject<List<beJob>>(Json);
             }
             catch (Exception ex)
             {
@@ -174,7 +174,7 @@ namespace GalroTo.BusinessLogic
         /// </summary>
         public beJob GetJob(string idJob, string description, bool isDirect, bool isActive, bool galroTo)
         {
-            var list = new System.Collections.Generic.List<beJob>();
+            var list = new List<beJob>();
             var job = new beJob();
             string m_query = "procJob_GetByJob_Id";
             System.Data.SqlClient.SqlConnection sqlCon = null;
@@ -188,7 +188,7 @@ namespace GalroTo.BusinessLogic
                     using (System.Data.SqlClient.SqlCommand dataCommand = new System.Data.SqlClient.SqlCommand(m_query, sqlCon))
                     {
                         dataCommand.CommandType = System.Data.CommandType.StoredProcedure;
-                        dataCommand.Parameters.Add(new System.Data.SqlClient.SqlParameter("@jobType", (global::GalroTo.Models.g_enm_Jobtype.W.ToString())));
+                        dataCommand.Parameters.Add(new System.Data.SqlClient.SqlParameter("@jobType", g_enm_Jobtype.W.ToString()));
                         dataCommand.Parameters.Add(new System.Data.SqlClient.SqlParameter("@job_Id", idJob));
 
                         using (System.Data.SqlClient.SqlDataReader reader = dataCommand.ExecuteReader())
@@ -288,7 +288,7 @@ namespace GalroTo.BusinessLogic
             return m_AllJob;
         }
 
-        public bool InsertTablebeJob(global::GalroTo.BusinessEntities.beJob beJob)
+        public bool InsertTablebeJob(beJob beJob)
         {
             try
             {
@@ -303,7 +303,7 @@ namespace GalroTo.BusinessLogic
             }
         }
 
-        public bool UpdateTablebeJob(global::GalroTo.BusinessEntities.beJob beJob)
+        public bool UpdateTablebeJob(beJob beJob)
         {
             try
             {
@@ -319,7 +319,7 @@ namespace GalroTo.BusinessLogic
 
         }
 
-        public bool DeleteTablebeJob(global::GalroTo.BusinessEntities.beJob beJob)
+        public bool DeleteTablebeJob(beJob beJob)
         {
             try
             {
@@ -399,7 +399,7 @@ namespace GalroTo.BusinessLogic
                         {
                             dataCommand.CommandType = System.Data.CommandType.StoredProcedure;
                             dataCommand.Parameters.Add(new System.Data.SqlClient.SqlParameter("@name", m_scannedJob));
-                            dataCommand.Parameters.Add(new System.Data.SqlClient.SqlParameter("@jobType", (global::GalroTo.Models.g_enm_Jobtype.W.ToString())));
+                            dataCommand.Parameters.Add(new System.Data.SqlClient.SqlParameter("@jobType", g_enm_Jobtype.W.ToString()));
                             dataCommand.Parameters.Add(new System.Data.SqlClient.SqlParameter("@includeInactive", includeInactive));
 
                             using (System.Data.SqlClient.SqlDataReader reader = dataCommand.ExecuteReader())
@@ -439,7 +439,7 @@ namespace GalroTo.BusinessLogic
         public async Task<beJob> FindOneJobByName_FromWebService(string jobName, bool workOnClosedJobs, bool scanned)
         {
             sp = "FindOneJobByName_FromWebService";
-            beJob bj = new global::GalroTo.BusinessEntities.beJob();
+            beJob bj = new beJob();
 
             try
             {
@@ -447,14 +447,14 @@ namespace GalroTo.BusinessLogic
                     httpClient.DefaultRequestHeaders.Accept.Clear();
                     httpClient.DefaultRequestHeaders.Accept.Add(new MediaTypeWithQualityHeaderValue("application/json"));
 
-                    string Json = await httpClient.GetStringAsync(url+ "GetOneJobByName/" + jobName + "/" + global::GalroTo.Models.g_enm_Jobtype.W.ToString() + "/" + workOnClosedJobs + "/" + scanned);
+                    string Json = await httpClient.GetStringAsync(url+ "GetOneJobByName/" + jobName + "/" + g_enm_Jobtype.W.ToString() + "/" + workOnClosedJobs + "/" + scanned);
 
                     if (Json == null)
                     {
                         return bj;
                     }
 
-                    bj = Newtonsoft.Json.JsonConvert.DeserializeObject<global::GalroTo.BusinessEntities.beJob>(Json);
+                    bj = JsonConvert.DeserializeObject<beJob>(Json);
                     // As in FindOneJobByName_FromDB, a job not yet stored locally is inserted.
                     if (bj.Job_IdElretix > 0 && SelectOneTablebeJobById(bj.Job_IdElretix).Job_IdElretix < 0)
                         InsertTablebeJob(bj);

@@ -31,7 +31,7 @@ namespace GalroTo.BusinessLogic
         /// </summary>
         public List<beJobRestriction> SelectAll()
         {
-            System.Collections.Generic.List<beJobRestriction> list = new System.Collections.Generic.List<beJobRestriction>();
+            List<beJobRestriction> list = new List<beJobRestriction>();
 
             // Reads Employee_Id, the column the insert and update statements write.
             string m_query = "SELECT Job_Id, Employee_Id, IsLocked FROM JobRestriction ";
@@ -49,8 +49,8 @@ namespace GalroTo.BusinessLogic
                             var beLT = new beJobRestriction();
                             // GetInt32 and GetString throw on DB null, so no column may be null.
                             beLT.job_Id = (int)reader.GetInt32(0);
-                            beLT.employee_Id = (string)reader.GetString(1);
-                            beLT.isLocked = (bool)reader.GetBoolean(2);
+                            beLT.employee_Id = reader.GetString(1);
+                            beLT.isLocked = reader.GetBoolean(2);
 
                             list.Add(beLT);
                         }
@@ -69,7 +69,7 @@ namespace GalroTo.BusinessLogic
         /// Exceptions go to the caller. job_Id is sent as NVarChar(100), so the server converts it
         /// to the column type.
         /// </summary>
-        public void AddJobRestriction(global::GalroTo.BusinessEntities.beJobRestriction jobRestriction)
+        public void AddJobRestriction(beJobRestriction jobRestriction)
         {
             string m_query = @"INSERT INTO JobRestriction (Job_Id, Employee_Id, IsLocked) VALUES(@job_Id, @employee_Id, @isLocked)";
 
@@ -94,7 +94,7 @@ namespace GalroTo.BusinessLogic
         #endregion INSERT
 
         #region UPDATE
-        public void UpdateJobRestriction(global::GalroTo.BusinessEntities.beJobRestriction jobRestriction)
+        public void UpdateJobRestriction(beJobRestriction jobRestriction)
         {
 
             // Matched only by Job_Id, so every employee's restriction on that job is overwritten
@@ -169,8 +169,8 @@ namespace GalroTo.BusinessLogic
                             {
                                 var beLT = new beJobRestriction();
                                 beLT.job_Id = (int)reader.GetInt32(0);
-                                beLT.employee_Id = (string)reader.GetString(1);
-                                beLT.isLocked = (bool)reader.GetBoolean(2);
+                                beLT.employee_Id = reader.GetString(1);
+                                beLT.isLocked = reader.GetBoolean(2);
 
                                 list.Add(beLT);
                             }
