@@ -432,8 +432,7 @@ namespace GalroTo.BusinessLogic
         /// </summary>
         public void Export()
         {
-            List<beBioHandPunchLog> beBioHandPunchLogs = new List<beBioHandPunchLog>();
-            beBioHandPunchLogs = SelectTableBioHandPunchLog().Where(x => x.IsActive && !x.PreConfirmed).ToList();
+            List<beBioHandPunchLog> beBioHandPunchLogs = SelectTableBioHandPunchLog().Where(x => x.IsActive && !x.PreConfirmed).ToList();
 
             if (beBioHandPunchLogs.Count > 0)
             {

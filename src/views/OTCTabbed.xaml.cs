@@ -166,7 +166,7 @@ namespace GalroTo.views
         {
             attByEmpId = m_blAttendanceSession.GetAttendanceSessionAsync(true);
             attByEmpId = attByEmpId.OrderBy(a => a.BaseDate).ThenBy(s => s.IsConfirmed).ToList();
-            attByEmpId = attByEmpId.Where(a => a.Emp_Id == Convert.ToInt32(Settings.Emp_Id));
+            attByEmpId = attByEmpId.Where(a => a.Emp_Id == Settings.Emp_Id);
 
             ObservableCollection<SpecialDate> dates = new ObservableCollection<SpecialDate>();
             foreach (var item in attByEmpId)
@@ -387,7 +387,7 @@ namespace GalroTo.views
             TodoAttendance.SelectedItem = TodoAtt.Where(a => a.ClockIn >= dateStart && a.Emp_Id == Settings.Emp_Id).LastOrDefault();
 
             TodoJob = m_blJobSession.SelectAll(true);
-            if ((beAttendanceSession)TodoAttendance.SelectedItem != null)
+            if (TodoAttendance.SelectedItem != null)
             {
                 isConfirmed = ((beAttendanceSession)TodoAttendance.SelectedItem).IsConfirmed;
             }
@@ -415,12 +415,12 @@ namespace GalroTo.views
             ResetValuesJob(false, false);
 
             // Confirming needs an unconfirmed session with at least one job selected.
-            ConfirmAtt.IsEnabled = !isConfirmed && (beJobSession)TodoJobs.SelectedItem != null && m_AttSessionSelected != null;
+            ConfirmAtt.IsEnabled = !isConfirmed && TodoJobs.SelectedItem != null && m_AttSessionSelected != null;
             btnConfirmAll.IsEnabled = UnconfirmedList.Count > 0;
             // Adding a job is allowed only when the day has attendance for this employee and the
             // selected session is unconfirmed.
             AddJob.IsEnabled = isConfirmed == false ? (attByEmpId.Where(a => a.ClockIn.Date == lastSelected.Date).Count() > 0 ? true : false) : false;
-            EditJob.IsEnabled = ((beJobSession)TodoJobs.SelectedItem != null ? !isConfirmed : false);
+            EditJob.IsEnabled = (TodoJobs.SelectedItem != null ? !isConfirmed : false);
 
         }
 
@@ -458,8 +458,8 @@ namespace GalroTo.views
         {
             var mi = ((MenuItem)sender);
             beAttendanceSession attSess = ((beAttendanceSession)mi.BindingContext);
-            attId.Text = ((beAttendanceSession)mi.BindingContext).AttSess_Id.ToString();
-            attIdElretix.Text = ((beAttendanceSession)mi.BindingContext).AttSess_IdElretix.ToString();
+            attId.Text = attSess.AttSess_Id.ToString();
+            attIdElretix.Text = attSess.AttSess_IdElretix.ToString();
             // attId is set first so that LoadListViewAsync shows the jobs of the tapped session.
             await LoadListViewAsync(lastSelected, false);
             dp_jobstart.Date = attSess.ClockIn.Date;
@@ -484,8 +484,7 @@ namespace GalroTo.views
         private void Process_OnBtnAddAttClicked()
         {
             ResetValuesAtt(true, true);
-            beAttendanceSession attSess = new beAttendanceSession();
-            attSess = m_blAttendanceSession.FindLastAttSess(lastSelected.Date);
+            beAttendanceSession attSess = m_blAttendanceSession.FindLastAttSess(lastSelected.Date);
             if (attSess.AttSess_Id > 0)
             {
                 dp_clockin.Date = attSess.ClockOut.Value.Date;
@@ -527,8 +526,7 @@ namespace GalroTo.views
                 if (answer)
                 {
                     UserDialogs.Instance.ShowLoading("Sending records...");
-                    List<beAttendanceSession> confirmAttList = new List<beAttendanceSession>();
-                    confirmAttList = m_blAttendanceSession.SelectAllUnconfirmedRecordsByDate(lastSelected.Date);
+                    List<beAttendanceSession> confirmAttList = m_blAttendanceSession.SelectAllUnconfirmedRecordsByDate(lastSelected.Date);
                     // Coordinates are recorded with every confirmation. "-1" means the position
                     // lookup failed and "-2" means location is unavailable. Both are non-empty, so
                     // confirmation still proceeds.
@@ -619,8 +617,7 @@ namespace GalroTo.views
                         {
                             UserDialogs.Instance.ShowLoading("Attendance: Updating record " + cont + " of " + checkUpdateAttSessionRecords.Count);
                         }
-                        beMobileAppAttendanceSession mobileApp = new beMobileAppAttendanceSession();
-                        mobileApp = m_blMobileAppAttendanceSession.FindOne_ByMobileApp_AttSessId(item.Phone_AttSessId);
+                        beMobileAppAttendanceSession mobileApp = m_blMobileAppAttendanceSession.FindOne_ByMobileApp_AttSessId(item.Phone_AttSessId);
                         beAttendanceSession attSess = m_blAttendanceSession.FindOneAttendanceSessionByIdLocalDB(item.Phone_AttSessId);
                         DateTime clockin = default(DateTime);
                         DateTime clockout = default(DateTime);
@@ -650,7 +647,7 @@ namespace GalroTo.views
                         {
                             clockin = Convert.ToDateTime(att.Element("ClockIn").Value);
                             clockout = Convert.ToDateTime(att.Element("ClockOut").Value);
-                            note = att.Element("Note").Value.ToString();
+                            note = att.Element("Note").Value;
                             if (att.Element("IsActive") != null)
                             {
                                 isActive = Convert.ToBoolean(att.Element("IsActive").Value);
@@ -676,8 +673,7 @@ namespace GalroTo.views
                         {
                             UserDialogs.Instance.ShowLoading("Job Session: Updating record " + cont + " of " + checkUpdateJobSessionRecords.Count);
                         }
-                        beMobileAppJobSession mobileApp = new beMobileAppJobSession();
-                        mobileApp = m_blMobileAppJobSession.FindOne_ByMobileApp_JobSessId(item.Phone_JobSessId);
+                        beMobileAppJobSession mobileApp = m_blMobileAppJobSession.FindOne_ByMobileApp_JobSessId(item.Phone_JobSessId);
                         beJobSession JobSess = m_blJobSession.FindOneJobSessionByIdLocalDB(item.Phone_JobSessId);
                         long job = -1;
                         DateTime start = default(DateTime);
@@ -715,12 +711,12 @@ namespace GalroTo.views
                             start = Convert.ToDateTime(att.Element("JobStart").Value);
                             stop = Convert.ToDateTime(att.Element("JobStop").Value);
                             operationId = Convert.ToInt64(att.Element("Oper_Id").Value);
-                            operationName = att.Element("OperationName").Value.ToString();
+                            operationName = att.Element("OperationName").Value;
                             isComplete = Convert.ToBoolean(att.Element("OperComplete").Value);
                             locationId = Convert.ToInt64(att.Element("Loc_Id").Value);
-                            mode = att.Element("Mode").Value.ToString();
+                            mode = att.Element("Mode").Value;
                             qty = att.Element("Quantity").Value.Length == 0 ? null : (decimal?)Convert.ToDecimal(att.Element("Quantity").Value);
-                            note = att.Element("Note").Value.ToString();
+                            note = att.Element("Note").Value;
                             if (att.Element("IsActive") != null)
                             {
                                 isActive = Convert.ToBoolean(att.Element("IsActive").Value);
@@ -1125,7 +1121,7 @@ namespace GalroTo.views
 
         private async void OnBtnCancelJobClicked(object sender, EventArgs e)
         {
-            if ((beAttendanceSession)TodoAttendance.SelectedItem != null)
+            if (TodoAttendance.SelectedItem != null)
             {
                 AddAttendance((beAttendanceSession)TodoAttendance.SelectedItem);
             }
@@ -1511,7 +1507,7 @@ namespace GalroTo.views
 
             EditJob.IsEnabled = TodoJob.Where(a => a.Start >= m_AttSessionSelected.ClockIn && a.Start < m_AttSessionSelected.ClockOut && a.Emp_Id == Settings.Emp_Id && a.AttSess_Id == m_AttSessionSelected.AttSess_Id).Count() > 0;
             ResetValuesAtt(m_AttSessionSelected.IsConfirmed == false, false);
-            if ((beJobSession)TodoJobs.SelectedItem != null)
+            if (TodoJobs.SelectedItem != null)
             {
                 ResetValuesJob(false, false);
             }
@@ -1521,9 +1517,9 @@ namespace GalroTo.views
                 // remain.
                 ResetValuesJob(false, true);
             }
-            ConfirmAtt.IsEnabled = m_AttSessionSelected.IsConfirmed == false && (beJobSession)TodoJobs.SelectedItem != null && (beAttendanceSession)TodoAttendance.SelectedItem != null;
+            ConfirmAtt.IsEnabled = m_AttSessionSelected.IsConfirmed == false && TodoJobs.SelectedItem != null && TodoAttendance.SelectedItem != null;
             AddJob.IsEnabled = m_AttSessionSelected.IsConfirmed == false;
-            EditJob.IsEnabled = ((beJobSession)TodoJobs.SelectedItem != null ? m_AttSessionSelected.IsConfirmed == false : false);
+            EditJob.IsEnabled = (TodoJobs.SelectedItem != null ? m_AttSessionSelected.IsConfirmed == false : false);
         }
 
         private async void ViewCell_Tapped_JobSession(object sender, EventArgs e)

@@ -140,8 +140,7 @@ namespace GalroTo.views
                         // The progress counter is 1-based, so the text reads "1 of N" through "N of
                         // N". The loop does nothing when the list is empty.
                         UserDialogs.Instance.ShowLoading("Attendance: Updating record " + currentRecord + " of " + checkUpdateAttSessionRecords.Count);
-                        beMobileAppAttendanceSession recordToUpdate = new beMobileAppAttendanceSession();
-                        recordToUpdate = m_blMobileAppAttendanceSession.FindOne_ByMobileApp_AttSessId(attRecord.Phone_AttSessId);
+                        beMobileAppAttendanceSession recordToUpdate = m_blMobileAppAttendanceSession.FindOne_ByMobileApp_AttSessId(attRecord.Phone_AttSessId);
                         beAttendanceSession attToUpdate = m_blAttendanceSession.FindOneAttendanceSessionByIdLocalDB(attRecord.Phone_AttSessId);
                         DateTime clockIn = new DateTime();
                         DateTime clockOut = new DateTime();
@@ -172,7 +171,7 @@ namespace GalroTo.views
                             // or Note is missing, Element returns null and .Value throws.
                             clockIn = Convert.ToDateTime(el.Element("ClockIn").Value);
                             clockOut = Convert.ToDateTime(el.Element("ClockOut").Value);
-                            note = el.Element("Note").Value.ToString();
+                            note = el.Element("Note").Value;
                         }
                         attToUpdate.ClockIn = clockIn;
                         attToUpdate.ClockOut = clockOut;
@@ -188,8 +187,7 @@ namespace GalroTo.views
                     {
                         currentRecord++;
                         UserDialogs.Instance.ShowLoading("Job Session: Updating record " + currentRecord + " of " + checkUpdateJobSessionRecords.Count);
-                        beMobileAppJobSession recordJobToUpdate = new beMobileAppJobSession();
-                        recordJobToUpdate = m_blMobileAppJobSession.FindOne_ByMobileApp_JobSessId(jobRecord.Phone_JobSessId);
+                        beMobileAppJobSession recordJobToUpdate = m_blMobileAppJobSession.FindOne_ByMobileApp_JobSessId(jobRecord.Phone_JobSessId);
                         beJobSession jobSessToUpdate = m_blJobSession.FindOneJobSessionByIdLocalDB(jobRecord.Phone_JobSessId);
                         // The -1 ids and the default dates stand in only when Details has no Job
                         // element. In that case these placeholder values are written to the local job
@@ -226,7 +224,7 @@ namespace GalroTo.views
                             Stop = Convert.ToDateTime(el.Element("JobStop").Value);
                             Oper_Id = Convert.ToInt64(el.Element("Oper_Id").Value);
                             Loc_Id = Convert.ToInt64(el.Element("Loc_Id").Value);
-                            Mode = el.Element("Mode").Value.ToString();
+                            Mode = el.Element("Mode").Value;
                             // An empty Quantity element means no quantity. It is stored as null
                             // instead of being parsed, because Convert.ToDecimal would throw on an
                             // empty string.
@@ -238,7 +236,7 @@ namespace GalroTo.views
                             {
                                 Quantity = Convert.ToDecimal(el.Element("Quantity").Value);
                             }
-                            Note = el.Element("Note").Value.ToString();
+                            Note = el.Element("Note").Value;
                         }
                         jobSessToUpdate.Job_Id = Job_Id;
                         jobSessToUpdate.Start = Start;
