@@ -292,8 +292,8 @@ namespace GalroTo.BusinessLogic
             int burSIdx = reader.GetOrdinal("BurdenStart");
             if (!reader.IsDBNull(burSIdx)) { beJobSession.BurdenStart = reader.GetDateTime(burSIdx); }
 
-            int isAIdx = reader.GetOrdinal("ITAR");
-            if (!reader.IsDBNull(isAIdx)) { beJobSession.ITAR = reader.GetBoolean(isAIdx); }
+            int itarIdx = reader.GetOrdinal("ITAR");
+            if (!reader.IsDBNull(itarIdx)) { beJobSession.ITAR = reader.GetBoolean(itarIdx); }
 
             int abtIdx = reader.GetOrdinal("AutoBreakTotal");
             if (!reader.IsDBNull(abtIdx)) { beJobSession.AutoBreakTotal = reader.GetDateTime(abtIdx); }
@@ -350,11 +350,11 @@ namespace GalroTo.BusinessLogic
             int iCnfIdx = reader.GetOrdinal("IsConfirmed");
             if (!reader.IsDBNull(iCnfIdx)) { beJobSession.IsConfirmed = reader.GetBoolean(iCnfIdx); }
 
-            int iPddx = reader.GetOrdinal("IsPaid");
-            if (!reader.IsDBNull(iPddx)) { beJobSession.IsPaid = reader.GetBoolean(iPddx); }
+            int isPaidIdx = reader.GetOrdinal("IsPaid");
+            if (!reader.IsDBNull(isPaidIdx)) { beJobSession.IsPaid = reader.GetBoolean(isPaidIdx); }
 
-            int iPdddx = reader.GetOrdinal("IsPaused");
-            if (!reader.IsDBNull(iPdddx)) { beJobSession.IsPaused = reader.GetBoolean(iPdddx); }
+            int isPausedIdx = reader.GetOrdinal("IsPaused");
+            if (!reader.IsDBNull(isPausedIdx)) { beJobSession.IsPaused = reader.GetBoolean(isPausedIdx); }
 
             int jIdx = reader.GetOrdinal("Job_Id");
             if (!reader.IsDBNull(jIdx)) { beJobSession.Job_Id = reader.GetInt64(jIdx); }
