@@ -1626,13 +1626,12 @@ namespace GalroTo.views
                 {
                     sp = "processScannedString";
 
-                    var newString1 = scannedString.Substring(2);
-                    string newString = newString1.Trim();
-                    string[] newString2 = newString.Split(Convert.ToChar(m_DELIMITER));
-                    int i = default(int);
-                    int j = default(int);
+                    string newString = scannedString.Substring(2).Trim();
+                    string[] scannedParts = newString.Split(Convert.ToChar(m_DELIMITER));
+                    int i = 0;
+                    int j = 0;
                     // Counts the $ separators. The count picks the case below, so j + 1 parts must
-                    // exist in newString2.
+                    // exist in scannedParts.
                     for (i = 0; i < newString.Length; i++)
                     {
                         if (newString.IndexOf(m_DELIMITER, i, 1) != -1)
@@ -1648,26 +1647,26 @@ namespace GalroTo.views
                     switch (j)
                     {
                         case 1:
-                            m_scannedJob = newString2[0];
-                            m_scannedLOT = newString2[1];
+                            m_scannedJob = scannedParts[0];
+                            m_scannedLOT = scannedParts[1];
                             break;
                         case 2:
-                            m_scannedJob = newString2[0];
-                            m_scannedLOT = newString2[1];
-                            m_scannedSPLIT = newString2[2];
+                            m_scannedJob = scannedParts[0];
+                            m_scannedLOT = scannedParts[1];
+                            m_scannedSPLIT = scannedParts[2];
                             break;
                         case 3:
-                            m_scannedJob = newString2[0];
-                            m_scannedLOT = newString2[1];
-                            m_scannedSPLIT = newString2[2];
-                            m_scannedSUB = newString2[3].Substring(0, newString2[3].Length - 1);
+                            m_scannedJob = scannedParts[0];
+                            m_scannedLOT = scannedParts[1];
+                            m_scannedSPLIT = scannedParts[2];
+                            m_scannedSUB = scannedParts[3].Substring(0, scannedParts[3].Length - 1);
                             break;
                         case 4:
-                            m_scannedJob = newString2[0];
-                            m_scannedLOT = newString2[1];
-                            m_scannedSPLIT = newString2[2];
-                            m_scannedSUB = newString2[3];
-                            m_scannedOperation = newString2[4].Substring(0, newString2[4].Length - 1);
+                            m_scannedJob = scannedParts[0];
+                            m_scannedLOT = scannedParts[1];
+                            m_scannedSPLIT = scannedParts[2];
+                            m_scannedSUB = scannedParts[3];
+                            m_scannedOperation = scannedParts[4].Substring(0, scannedParts[4].Length - 1);
                             break;
                         default:
                             // With no separator, or more than four, the whole raw scan, prefix
@@ -1677,7 +1676,7 @@ namespace GalroTo.views
                     }
                     // Picker names use the same layout, and absent parts stay empty. For example,
                     // a 2-part code gives "J1$L2$$".
-                    var jobName = m_scannedJob + "$" + m_scannedLOT + "$" + m_scannedSPLIT + "$" + m_scannedSUB;
+                    var jobName = m_scannedJob + m_DELIMITER + m_scannedLOT + m_DELIMITER + m_scannedSPLIT + m_DELIMITER + m_scannedSUB;
 
                     beJob job = ((List<beJob>)jobpicker.ItemsSource).Where(a => a.Name == jobName && a.isActive == true).FirstOrDefault();
                     if (Helpers.Settings.LiveBarcodeScanning)
