@@ -122,7 +122,7 @@ namespace GalroTo.BusinessLogic
 
         public async Task<List<beLocation>> GetBeLocationWebServiceAsync()
         {
-            sp = "GetBeLocationbWebServiceAsync";
+            sp = "GetBeLocationWebServiceAsync";
             List<beLocation> beLocations = new List<beLocation>();
             try
             {

@@ -110,7 +110,7 @@ namespace GalroTo.BusinessLogic
 
         public async Task<List<beOperation>> GetBeOperationWebServiceAsync()
         {
-            sp = "GetBeJobWebServiceAsync";
+            sp = "GetBeOperationWebServiceAsync";
             List<beOperation> ListBeOperation = new List<beOperation>();
             try
             {
@@ -239,7 +239,7 @@ namespace GalroTo.BusinessLogic
 
         public async Task<List<beOperation>> GetOperationByJobId_FromWebService(long job_Id, bool includeInactive , bool scanned)
         {
-            sp = "GetBeJobWebServiceAsync";
+            sp = "GetOperationByJobId_FromWebService";
             List<beOperation> ListBeOperation = new List<beOperation>();
             try
             {
