@@ -128,7 +128,7 @@ namespace GalroTo.BusinessLogic
         /// Returns an empty entity, not null, when offline or when no row matches. If several rows
         /// come back, the last one wins because each row overwrites the same object.
         /// </summary>
-        public beBioHandPunchLog SelectOnBioHandPunchgLogById(long id)
+        public beBioHandPunchLog SelectOneBioHandPunchLogById(long id)
         {
             beBioHandPunchLog beBioHandPunchLog = new beBioHandPunchLog();
             sp = "procBioHandPunchLog_GetByLog_Id";
@@ -443,7 +443,7 @@ namespace GalroTo.BusinessLogic
                         // Needs a server round trip. When offline this returns an empty entity,
                         // whose id is not positive unless the entity sets a default, so the log
                         // waits for a later run.
-                        beH.AtteSess_IdElretix = SelectOnBioHandPunchgLogById(beH.Log_IdElretix).AtteSess_IdElretix;
+                        beH.AtteSess_IdElretix = SelectOneBioHandPunchLogById(beH.Log_IdElretix).AtteSess_IdElretix;
 
                         if (beH.AtteSess_IdElretix > 0)
                         {

@@ -30,7 +30,7 @@ namespace GalroTo.Common
             foreach (var item in AttendanceList)
             {
                 
-                Boolean result = OvarlappedRange(item.ClockIn, item.ClockOut.Value, attendanceSession.ClockIn, attendanceSession.ClockOut.Value);
+                Boolean result = OverlappedRange(item.ClockIn, item.ClockOut.Value, attendanceSession.ClockIn, attendanceSession.ClockOut.Value);
                 if (result && (item.AttSess_Id != attendanceSession.AttSess_Id && (item.AttSess_IdElretix != attendanceSession.AttSess_IdElretix || item.AttSess_IdElretix <= 0)))
                 {
                     return false;
@@ -48,7 +48,7 @@ namespace GalroTo.Common
             foreach (var item in JobList)
             {
 
-                Boolean result = OvarlappedRange(item.Start, item.Stop.Value, jobSession.Start, jobSession.Stop.Value);
+                Boolean result = OverlappedRange(item.Start, item.Stop.Value, jobSession.Start, jobSession.Stop.Value);
                 if (result && (item.JobSess_Id != jobSession.JobSess_Id && (item.JobSess_IdElretix != jobSession.JobSess_IdElretix || item.JobSess_IdElretix <= 0)))
                 {
                     return false;
@@ -61,7 +61,7 @@ namespace GalroTo.Common
         /// Ranges are half-open, so a shared boundary is not an overlap. For example, 08:00-12:00
         /// and 12:00-13:00 return false, while 08:00-12:01 and 12:00-13:00 return true.
         /// </summary>
-        public Boolean OvarlappedRange(DateTime startA, DateTime endA, DateTime startB, DateTime endB)
+        public Boolean OverlappedRange(DateTime startA, DateTime endA, DateTime startB, DateTime endB)
         {
             if (endA <= startB || endB <= startA)
             {
@@ -80,20 +80,20 @@ namespace GalroTo.Common
         /// </summary>
         public bool IsValidDate(DateTime date, bool isEndDate)
         {
-            DateTime firdayPreviousWeek = new DateTime();
+            DateTime fridayPreviousWeek = new DateTime();
             if(DateTime.Now.DayOfWeek == DayOfWeek.Monday)
             {
-                firdayPreviousWeek = DateTime.Today.AddDays(-3);
+                fridayPreviousWeek = DateTime.Today.AddDays(-3);
             }else
             {
                 string stringValue = DateTime.Now.DayOfWeek.ToString() == "Sunday"?"2": DateTime.Now.DayOfWeek.ToString() == "Tuesday" ? "3" : DateTime.Now.DayOfWeek.ToString() == "Wednesday" ? "4" : "5";
                 DayOfWeek day = (DayOfWeek)int.Parse(stringValue); ;
-                firdayPreviousWeek = GetPreviousWeekday(DateTime.Today, day);
+                fridayPreviousWeek = GetPreviousWeekday(DateTime.Today, day);
             }
             // The window runs from the anchor minus ShowDataDaysBack up to the anchor itself. For
             // example, with ShowDataDaysBack = 7 and an anchor of the 10th, the window is the 3rd
             // to the 10th.
-            DateTime applyDate = firdayPreviousWeek.AddDays(Settings.ShowDataDaysBack*-1);
+            DateTime applyDate = fridayPreviousWeek.AddDays(Settings.ShowDataDaysBack*-1);
             DateTime LastApplyDate = applyDate.AddDays(Settings.ShowDataDaysBack);
             if (isEndDate)
             {

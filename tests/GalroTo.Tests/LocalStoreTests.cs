@@ -98,8 +98,8 @@ namespace GalroTo.Tests
         {
             var common = new CommonFunctions();
             var day = new DateTime(2026, 3, 10);
-            Assert.False(common.OvarlappedRange(day.AddHours(8), day.AddHours(12), day.AddHours(12), day.AddHours(13)));
-            Assert.True(common.OvarlappedRange(day.AddHours(8), day.AddHours(12).AddMinutes(1), day.AddHours(12), day.AddHours(13)));
+            Assert.False(common.OverlappedRange(day.AddHours(8), day.AddHours(12), day.AddHours(12), day.AddHours(13)));
+            Assert.True(common.OverlappedRange(day.AddHours(8), day.AddHours(12).AddMinutes(1), day.AddHours(12), day.AddHours(13)));
 
             var morning = new beAttendanceSession { AttSess_Id = 1, AttSess_IdElretix = 11, ClockIn = day.AddHours(8), ClockOut = day.AddHours(12) };
             var list = new System.Collections.Generic.List<beAttendanceSession> { morning };
