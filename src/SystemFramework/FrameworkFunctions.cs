@@ -2492,9 +2492,9 @@ namespace GalroTo.SystemFramework
             switch (exceptionNumber)
             {
                 // SQL Database Connection exceptions
-                case 2: _DBConnectionLost = true; break;
-                case 233: _DBConnectionLost = true; break;
-                case 4060: _DBConnectionLost = true; break;
+                case ErrorCodes.NetworkRelatedError: _DBConnectionLost = true; break;
+                case ErrorCodes.TransportLevelErrorOccurred: _DBConnectionLost = true; break;
+                case ErrorCodes.ConnectionError: _DBConnectionLost = true; break;
                 default: _DBConnectionLost = false; break;
             }
 
